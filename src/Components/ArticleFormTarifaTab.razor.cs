@@ -1,0 +1,44 @@
+using MyApp.BlazorComponents;
+using MyApp.Domain.Common;
+using MyApp.Articles.StdFormPlugin.Components;
+using MyApp.Articles.StdFormPlugin.QueryServices;
+using MyApp.Articles.StdFormPlugin.Repositories;
+using MyApp.Articles.StdFormPlugin.ViewModels.Primary;
+using MyApp.Utilidades;
+using System.Linq.Expressions;
+using MyApp.Commands.Toolbar;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using MyApp.Facade.UI;
+using MyApp.Articles.StdFormPlugin.Facade.UI.Tab;
+using MyApp.Facade.UI.Abstractions;
+using MyApp.Navigation.Abstractions;
+using MyApp.Models.Article;
+using DevExpress.Data.Filtering;
+
+namespace MyApp.Articles.StdFormPlugin.Components;
+
+public class ArticleFormTarifaTab : ArticleFormTarifaTabBase
+{
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenComponent<AdsFormLayoutItem>(0);
+        builder.AddComponentParameter(1, "Caption", "Últim preu cost");
+        builder.AddComponentParameter(2, "ColSpanMd", 1);
+        builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment<object>)(context => itemBuilder =>
+        {
+            itemBuilder.OpenComponent<AdsSpinEdit<decimal>>(4);
+            itemBuilder.AddComponentParameter(5, "DisplayFormat", "n4");
+            itemBuilder.AddComponentParameter(6, "ReadOnly", true);
+            itemBuilder.AddComponentParameter(7, "ShowSpinButtons", false);
+            itemBuilder.AddComponentParameter(8, "Value", UltimPreuCost);
+            itemBuilder.AddComponentParameter(9, "ValueChanged", EventCallback.Factory.Create<decimal>(this, (decimal value) => UltimPreuCost = value));
+            itemBuilder.AddComponentParameter(10, "ValueExpression", (Expression<Func<decimal>>)(() => UltimPreuCost));
+            itemBuilder.CloseComponent();
+        }));
+        builder.CloseComponent();
+        builder.AddMarkupContent(11, "\r\n\r\n");
+        builder.AddContent(12, RenderFragment);
+    }
+}

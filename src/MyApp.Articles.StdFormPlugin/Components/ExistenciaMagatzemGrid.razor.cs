@@ -1,0 +1,5 @@
+namespace MyApp.Articles.StdFormPlugin.Components;
+
+public partial class ExistenciaMagatzemGrid : ExistenciaMagatzemGridBase
+{
+}

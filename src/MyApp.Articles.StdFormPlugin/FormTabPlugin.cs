@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MyApp.NavigationPlugin.Abstractions;
+
+namespace MyApp.Articles.StdFormPlugin;
+
+public sealed class HtmlFragmentNavigationPlugin : INavigationPlugin
+{
+    private readonly IReadOnlyList<NavigationItem> _navigationItems;
+
+    public HtmlFragmentNavigationPlugin()
+    {
+        _navigationItems =
+        [
+            new NavigationItem(
+                "MAGATZEMS",
+                0,
+                "Articles Form",
+                "articles_form",
+                string.Empty)
+        ];
+    }
+
+    public Task<IReadOnlyList<NavigationItem>> GetNavigationItemsAsync() =>
+        Task.FromResult(_navigationItems);
+}

@@ -1,0 +1,85 @@
+using Microsoft.AspNetCore.Authorization;
+namespace MyApp.Articles.StdFormPlugin.Pages;
+
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using MyApp.Articles.StdFormPlugin.Components;
+using MyApp.Articles.StdFormPlugin.Infrastructure;
+using MyApp.Articles.StdSharedPlugin.State;
+using MyApp.Common.Enums;
+using MyApp.Application.Abstractions.Providers;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.Primitives;
+
+/// <summary>
+/// Class ArticleFormViewBase
+///
+/// This class resolves the form action from the route and the query string
+/// during the component lifecycle.
+/// </summary>
+public class ArticleFormViewBase : ComponentBase
+{
+    [Inject]
+    public NavigationManager NavigationManager { get; set; } = null!;
+
+    [Inject]
+    public IArticleGridPageState PageStatus { get; set; } = null!;
+
+    [Parameter]
+    public Guid Id { get; set; }
+    public FormAction FormAction { get; set; }
+
+    protected override async Task OnInitializedAsync()
+    {
+        await base.OnInitializedAsync();
+        if (Guid.Empty == Id)
+        {
+            FormAction = FormAction.Create;
+        }
+        else
+        {
+            var uri = NavigationManager.ToAbsoluteUri(NavigationManager.Uri);
+            if (QueryHelpers.ParseQuery(uri.Query).TryGetValue("clone", out var _clone))
+            {
+                FormAction = (Convert.ToBoolean(_clone.ToString())) ? FormAction.Clone : FormAction.Edit;
+            }
+            else
+            {
+                FormAction = FormAction.Edit;
+            }
+        }
+    }
+
+
+    public bool Skeleton = false;
+}
+
+/// <summary>
+/// Class ArticleFormView
+///
+/// This page hosts the article form for the resolved form action.
+/// </summary>
+[Authorize(Roles = "Admin,User,ResponsableMagatzem")]
+[Route("/article_form/")]
+[Route("/article_form/{Id:guid}")]
+[ArticleFormView.ServerRenderMode]
+public class ArticleFormView : ArticleFormViewBase
+{
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.AddMarkupContent(0, "<title>Manteniment Articles Plugin</title>\r\n\r\n");
+        builder.OpenComponent<MyApp.BlazorComponents.AdsToast.AdsToast>(1);
+        builder.CloseComponent();
+        builder.AddMarkupContent(2, "\r\n\r\n");
+        builder.OpenComponent<ArticleForm>(3);
+        builder.AddComponentParameter(4, "Id", Id);
+        builder.AddComponentParameter(5, "FormAction", FormAction);
+        builder.CloseComponent();
+    }
+
+    private sealed class ServerRenderModeAttribute : RenderModeAttribute
+    {
+        public override IComponentRenderMode Mode => new InteractiveServerRenderMode(false);
+    }
+}

@@ -1,0 +1,24 @@
+using FluentValidation;
+using Microsoft.Extensions.Localization;
+using MyApp.Articles.StdFormPlugin.Data.Requests;
+using MyApp.Articles.StdSharedPlugin.App.Translations;
+
+namespace MyApp.Articles.StdFormPlugin.Validators.ArticleIdiomes;
+
+public class ModificarArticleIdiomaReqValidator : AbstractValidator<ModificarArticleIdiomaReq>
+{
+    public ModificarArticleIdiomaReqValidator(IStringLocalizer<ArticlesTranslation> localizer)
+    {
+        RuleFor(request => request.CodiEmpresa)
+            .GreaterThan(0)
+            .WithMessage(x => localizer["Empresa és un camp obligatori!"]);
+        
+        RuleFor(request => request.CodiArticle)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
+            .WithMessage(x => localizer["Article és un camp obligatori!"]);
+        
+        RuleFor(request => request.CodiIdioma)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
+            .WithMessage(x => localizer["Idioma és un camp obligatori!"]);
+    }
+}

@@ -1,0 +1,91 @@
+using FluentValidation;
+using MediatR;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Logging;
+using System.Data;
+using Dotnetsvcs.DbCtx.Abstractions;
+using Dotnetsvcs.DbCtx.Abstractions.Transactions;
+using MyApp.Application.Infrastructure.DbMessages;
+using MyApp.Articles.StdFormPlugin.Data.Requests;
+using MyApp.Articles.StdFormPlugin.Data.Responses;
+using MyApp.Articles.StdFormPlugin.Infrastructure;
+using MyApp.Articles.StdSharedPlugin.App.Translations;
+using MyApp.Articles.StdSharedPlugin.Data.Requests;
+using MyApp.Common.Wrapper;
+using MyApp.Domain.Entities;
+
+namespace MyApp.Articles.StdFormPlugin.Commands.Delete
+{
+    internal class EliminarCBarraReqHandler : EliminarReqHandlerBase<CBarra, EliminarCBarraReq, EliminarCBarraRes>,
+                IRequestHandler<EliminarCBarraReq, Result<EliminarCBarraRes>>
+    {
+
+        private ILogger<EliminarCBarraReqHandler> _logger;
+        private IStringLocalizer<ArticlesTranslation> _myTrad;
+        private IValidator<EliminarCBarraReq> _validator;
+
+        OfertaVenta? registre = null;
+
+        public EliminarCBarraReqHandler(IDbCtxWrapperFactory dbCtxWrapperFactory,
+                        ILogger<EliminarCBarraReqHandler> logger,
+                        IStringLocalizer<ArticlesTranslation> trad,
+                        IValidator<EliminarCBarraReq> validator) 
+            : base(dbCtxWrapperFactory)
+        {
+            _logger = logger ?? throw new ArgumentNullException("Logger not injected!");
+            _myTrad = trad ?? throw new ArgumentNullException("Trad not injected!");
+            _validator = validator ?? throw new ArgumentNullException("Validator not injected!"); 
+
+            MainHandleDelegate = MainHandleAsync;
+            MethodInvoker = "EliminarCBarraReqHandler";
+        }
+
+        public async Task<Result<EliminarCBarraRes>> Handle(EliminarCBarraReq req, CancellationToken cancellationToken)
+        {
+            return await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
+        }
+
+        public async Task<Result<EliminarCBarraRes>> MainHandleAsync(EliminarCBarraReq req, IDbCtxWrapper ctx, ITxWrapper tx, CancellationToken cancellationToken)
+        {
+            var validationResult = await _validator.ValidateAsync(req, default);
+            if (!validationResult.IsValid)
+            {
+                return await FailedResponseAsync(-1);  
+            }
+
+            Article? article;
+            // 1 READ
+            article = await ctx.FindAsync<Article>(new object[] { req.CodiEmpresa!, req.CodiArticle! });
+            if (article == null) return await FailedResponseAsync(DbIResult);
+            article.EliminarCBarra(req.CodiCBarra);
+            DbIResult = await ctx.SaveChangesAsync(cancellationToken);
+            if (IsDbSuccess(DbIResult))
+            {
+                await tx.CommitAsync();
+                return await SuccedResponseAsync();
+            }
+            await tx.RollbackAsync();
+            return await FailedResponseAsync(DbIResult);
+        }
+
+        
+        public override EliminarCBarraRes CreateSuccedResponse(string message) => new()
+        {
+            ResultCode = 1, ResultMessage = message
+        };
+        
+        public override EliminarCBarraRes CreateFailedResponse(string message) => new()
+        {
+            ResultCode = DbIResult, ResultMessage = message
+        };
+
+        public override string GetTranslation(int dbResult) => _myTrad[DbResultsMap.GetDbMessageMap(dbResult)];
+
+        public override void LogError(Exception ex, string message)
+        {
+            _logger.LogError(ex, message);
+        }
+
+    }
+}

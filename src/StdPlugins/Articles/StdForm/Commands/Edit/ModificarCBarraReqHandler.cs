@@ -1,0 +1,106 @@
+using FluentValidation;
+using MediatR;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Logging;
+using System.Data;
+using Dotnetsvcs.DbCtx.Abstractions;
+using Dotnetsvcs.DbCtx.Abstractions.Transactions;
+using MyApp.Application.Infrastructure.DbMessages;
+using MyApp.Articles.StdFormPlugin.Data.Requests;
+using MyApp.Articles.StdFormPlugin.Data.Responses;
+using MyApp.Articles.StdFormPlugin.Infrastructure;
+using MyApp.Articles.StdSharedPlugin.App.Translations;
+using MyApp.Articles.StdSharedPlugin.Data.Requests;
+using MyApp.Common.Wrapper;
+using MyApp.Domain.Entities;
+
+namespace MyApp.Articles.StdFormPlugin.Commands.Edit
+{
+    internal class ModificarCBarraReqHandler : ModificarReqHandlerBase<CBarra, ModificarCBarraReq, ModificarCBarraRes>,
+                IRequestHandler<ModificarCBarraReq, Result<ModificarCBarraRes>>
+    {
+
+        private ILogger<ModificarCBarraReqHandler> _logger;
+        private IStringLocalizer<ArticlesTranslation> _myTrad;        
+        private IValidator<ModificarCBarraReq> _validator;
+
+        public ModificarCBarraReqHandler(IDbCtxWrapperFactory dbCtxWrapperFactory,
+                        ILogger<ModificarCBarraReqHandler> logger,
+                        IStringLocalizer<ArticlesTranslation> trad,
+                        IValidator<ModificarCBarraReq> validator) 
+            : base(dbCtxWrapperFactory)
+        {
+            _logger = logger ?? throw new ArgumentNullException("Logger not injected!");
+            _myTrad = trad ?? throw new ArgumentNullException("Trad not injected!");            
+            _validator = validator ?? throw new ArgumentNullException("Validator not injected!"); 
+
+            MainHandleDelegate = MainHandleAsync;
+            MethodInvoker = "ModificarCBarraReqHandler";
+        }
+
+        public async Task<Result<ModificarCBarraRes>> Handle(ModificarCBarraReq req, CancellationToken cancellationToken)
+        {
+            return await ExecuteHandlerAsync(req, IsolationLevel.ReadCommitted, MainHandleDelegate, cancellationToken);
+        }
+
+        public async Task<Result<ModificarCBarraRes>> MainHandleAsync(ModificarCBarraReq req, IDbCtxWrapper ctx, ITxWrapper tx, CancellationToken cancellationToken)
+        {
+            var validationResult = await _validator.ValidateAsync(req, default);
+            if (!validationResult.IsValid)
+            {
+                return await FailedResponseAsync(-1);  
+            }
+
+            Article? article;
+            object[] pkeys = [req.CodiEmpresa!, req.CodiArticle!];            
+            // 1 READ
+            article = await ctx.FindAsync<Article>(pkeys);
+            if (article == null) return await FailedResponseAsync(DbIResult);
+
+            // 2 UPDATE
+            ModificarCBarra(article, req);
+            DbIResult = await ctx.SaveChangesAsync(cancellationToken);
+            if (IsDbSuccess(DbIResult))
+            {
+                await tx.CommitAsync();
+                return await SuccedResponseAsync();
+            }
+            await tx.RollbackAsync(); return await FailedResponseAsync(DbIResult);  
+        }
+
+        
+        public override ModificarCBarraRes CreateSuccedResponse(string message) => new()
+        {
+            ResultCode = 1, ResultMessage = message,            
+        };
+        
+        public override ModificarCBarraRes CreateFailedResponse(string message) => new()
+        {
+            ResultCode = DbIResult, ResultMessage = message
+        };
+
+        public override string GetTranslation(int dbResult) => _myTrad[DbResultsMap.GetDbMessageMap(dbResult)];
+
+
+        public override void LogError(Exception ex, string message)
+        {
+            _logger.LogError(ex, message);
+        }
+
+
+
+
+        #region Private Methods
+
+        private CBarra ModificarCBarra(Article article, ModificarCBarraReq cmd)
+        {
+            var cBarra = article.ModificarCBarra(cmd.CodiCBarra, cmd.CodiTipusCBarra);
+            return cBarra;
+        }
+
+        #endregion Private Methods
+
+
+    }
+}

@@ -1,0 +1,12 @@
+using MyApp.Application.Infrastructure.Interfaces.Commands;
+using MediatR;
+using MyApp.Articles.StdFormPlugin.Data.Responses;
+using MyApp.Common.Wrapper;
+
+namespace MyApp.Articles.StdFormPlugin.Data.Requests;
+
+public record EliminarArticleReq : IFeatureReq, IRequest<Result<EliminarArticleRes>>
+{
+	public int CodiEmpresa { get; init; }
+	public string CodiArticle { get; init; } = string.Empty;
+}
