@@ -1,21 +1,11 @@
 using MyApp.BlazorComponents;
-using MyApp.Domain.Common;
 using MyApp.Articles.StdFormPlugin.Components;
-using MyApp.Articles.StdFormPlugin.QueryServices;
-using MyApp.Articles.StdFormPlugin.Repositories;
-using MyApp.Articles.StdFormPlugin.ViewModels.Primary;
-using MyApp.Utilidades;
 using System.Linq.Expressions;
-using MyApp.Commands.Toolbar;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using MyApp.Facade.UI;
-using MyApp.Articles.StdFormPlugin.Facade.UI.Tab;
 using MyApp.Facade.UI.Abstractions;
-using MyApp.Navigation.Abstractions;
-using MyApp.Models.Article;
-using DevExpress.Data.Filtering;
 
 namespace MyApp.Articles.StdFormPlugin.Components;
 

@@ -16,7 +16,7 @@ public sealed class HtmlFragmentNavigationPlugin : INavigationPlugin
                 "MAGATZEMS",
                 0,
                 "Articles Form",
-                "articles_form",
+                "article_form",
                 string.Empty)
         ];
     }

@@ -1,9 +1,7 @@
 using DevExpress.Blazor;
-using DevExpress.Utils;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Articles.StdFormPlugin.Data.Models;
 using MyApp.BlazorComponents;
-using MyApp.BlazorComponents.Constants;
 using MyApp.BlazorComponents.Navigation;
 using MyApp.Application.Features.TipusCBarraFeatures.Projections;
 using Blazored.FluentValidation;

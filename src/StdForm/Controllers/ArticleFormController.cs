@@ -1,4 +1,3 @@
-using Dotnetsvcs.DbCtx.Abstractions.DbContexts;
 using MediatR;
 using MyApp.Common;
 using MyApp.Common.Data.Models;
@@ -23,7 +22,6 @@ using MyApp.Application.Features.CompteFeatures.Projections;
 using MyApp.Articles.StdSharedPlugin.Data.Requests;
 using MyApp.Facade.UI.Abstractions.Infrastructure;
 using MyApp.Application.Features.ParametreFeatures.Projections;
-using MyApp.Common.Helpers;
 
 namespace MyApp.Articles.StdFormPlugin.Controllers
 {

@@ -11,14 +11,10 @@ using MyApp.Application.Features.EnumFeatures.Services;
 using MyApp.Application.Features.UnitatArticleFeatures.Projections;
 using MyApp.Application.Features.UnitatArticleFeatures.Services;
 using MyApp.Application.Infrastructure.Auth;
-using MyApp.Application.Pipeline;
-using MyApp.Common.Constants;
 using MyApp.Common.Wrapper;  //tipus resultat pipeline
 using MyApp.Facade.UI;
 using MyApp.Facade.UI.Abstractions.Infrastructure;
 using Microsoft.Extensions.Localization;
-using MyApp.Application.Models.Common;
-using MyApp.Articles.StdFormPlugin.Pipelines.Common;
 using MyApp.Application.Features.FamiliaFeatures.Services;
 using MyApp.Application.Features.TipusIvaFeatures.Services;
 using MyApp.Application.Features.ProveidorFeatures.Services;
@@ -30,7 +26,6 @@ using MyApp.Application.Features.TipusArticleFeatures.Projections;
 using MyApp.Application.Features.CompteFeatures.Services;
 using MyApp.Common.Enums;
 using MyApp.Application.Features.CompteFeatures.Projections;
-using MyApp.Common.Helpers;
 
 namespace MyApp.Articles.StdFormPlugin.Facades;
 

@@ -4,11 +4,9 @@ using Microsoft.AspNetCore.Components;
 using MyApp.BlazorComponents.DialogsWindows;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Articles.StdFormPlugin.Data.Models;
-using MyApp.Articles.StdFormPlugin.ViewControllers;
 using MyApp.Articles.StdSharedPlugin.Data.Requests;
 using MyApp.Common.Enums;
 using Microsoft.AspNetCore.Components.Web;
-using MyApp.CBComponents.Forms;
 using MyApp.BlazorComponents;
 
 namespace MyApp.Articles.StdFormPlugin.Components;

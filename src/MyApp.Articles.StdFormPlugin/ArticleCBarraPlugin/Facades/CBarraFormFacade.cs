@@ -8,8 +8,6 @@ using MyApp.Articles.StdSharedPlugin.Data.Requests;
 using MyApp.Application.Features.TipusCBarraFeatures.Projections;
 using MyApp.Application.Features.TipusCBarraFeatures.Services;
 using MyApp.Application.Infrastructure.Auth;
-using MyApp.Application.Pipeline;
-using MyApp.Common.Constants;
 using MyApp.Common.Wrapper;  //tipus resultat pipeline
 using MyApp.Facade.UI;
 using MyApp.Facade.UI.Abstractions.Infrastructure;

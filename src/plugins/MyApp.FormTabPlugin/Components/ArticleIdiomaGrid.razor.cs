@@ -5,17 +5,13 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using DevExpress.Blazor;
 using MyApp.Domain.Entities;
-using MyApp.BlazorComponents.Abstractions;
 using MyApp.Facade.UI.Abstractions;
-using MyApp.Facade.UI.Settings;
 using MyApp.Articles.StdFormPlugin.Data.Models;
 using MyApp.BlazorComponents;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.CBComponents;
 using MyApp.Articles.StdSharedPlugin.Data.Requests;
 using MyApp.Common.Enums;
-using MyApp.Articles.StdFormPlugin.Data.Models.Abstractions;
-using MyApp.Articles.StdFormPlugin.Data.Models.Validations;
 
 namespace MyApp.Articles.StdFormPlugin.Components
 {

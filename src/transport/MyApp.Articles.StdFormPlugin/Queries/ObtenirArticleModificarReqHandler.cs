@@ -16,7 +16,6 @@ using MyApp.Common;
 using MyApp.Common.Enums;
 using MyApp.Common.Extensions;
 using MyApp.Common.Wrapper;
-using MyApp.Facade.UI.Projections;
 using FamiliesTranslation = MyApp.Articles.StdSharedPlugin.App.Translations.FamiliesTranslation;
 using MyApp.Application.Features.ArticleFeatures.Specifications;
 using MyApp.Application.Infrastructure.DbMessages;

@@ -14,7 +14,6 @@ using MyApp.Articles.StdSharedPlugin.App.Translations;
 using MyApp.Common;
 using MyApp.Common.Enums;
 using MyApp.Common.Wrapper;
-using MyApp.Facade.UI.Projections;
 using FamiliesTranslation = MyApp.Articles.StdSharedPlugin.App.Translations.FamiliesTranslation;
 using MyApp.Application.Features.CBarraFeatures.Specifications;
 using MyApp.Application.Infrastructure.DbMessages;

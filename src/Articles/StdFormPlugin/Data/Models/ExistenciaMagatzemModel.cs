@@ -1,4 +1,3 @@
-using MyApp.Application.Features.MagatzemFeatures.Projections;
 using MyApp.Application.Infrastructure.Models;
 using MyApp.Articles.StdSharedPlugin.Data.Requests;
 using System;

@@ -8,9 +8,6 @@ using System;
 using System.Collections.Generic;
 using MyApp.Application.Features.TipusIvaFeatures.Projections;
 using MyApp.Application.Features.FamiliaFeatures.Projections;
-using MyApp.Application.Features.EmpleatFeatures.Projections;
-using MyApp.Application.Features.GrupVendaFeatures.Projections;
-using MyApp.Application.Features.XarxaVendaFeatures.Projections;
 using MyApp.Application.Features.TipusArticleFeatures.Projections;
 using MyApp.Application.Features.CompteFeatures.Projections;
 

@@ -3,8 +3,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Blazored.FluentValidation;
 using DevExpress.Blazor;
-using DevExpress.Blazor.KeyboardShortcut;
-using MyApp.Articles.StdFormPlugin.Abstractions.Controllers;
 using MyApp.Articles.StdFormPlugin.Data.Models;
 using MyApp.BlazorComponents;
 using MyApp.BlazorComponents.DialogsWindows;

@@ -8,7 +8,6 @@ using MyApp.Articles.StdFormPlugin.Components;
 using MyApp.Articles.StdFormPlugin.Infrastructure;
 using MyApp.Articles.StdSharedPlugin.State;
 using MyApp.Common.Enums;
-using MyApp.Application.Abstractions.Providers;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Primitives;
 

@@ -25,7 +25,6 @@ namespace MyApp.Articles.StdFormPlugin.Commands.Delete
         private IStringLocalizer<ArticlesTranslation> _myTrad;
         private IValidator<EliminarCBarraReq> _validator;
 
-        OfertaVenta? registre = null;
 
         public EliminarCBarraReqHandler(IDbCtxWrapperFactory dbCtxWrapperFactory,
                         ILogger<EliminarCBarraReqHandler> logger,

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using MyApp.Articles.StdFormPlugin.Data.Models;
-using MyApp.BlazorComponents.Features.ValidableEditContexts;
 using MyApp.BlazorServer.Abstractions.ViewControllers;
 using MyApp.Common.Enums;
 using MyApp.Articles.StdSharedPlugin.Data.Requests;
