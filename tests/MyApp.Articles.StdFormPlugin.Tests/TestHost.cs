@@ -15,25 +15,33 @@ public sealed class TestHost : IDisposable
   public const int Empresa = 1;
   private readonly SqliteConnection _keepAlive;
 
-  public TestHost(Action<ContainerBuilder> configure = null)
+  private readonly string _connectionString = $"Data Source=file:{Guid.NewGuid():N}?mode=memory&cache=shared";
+
+  /// <param name="buildContainer">False when another provider (bUnit's) builds the container through <see cref="Configure"/>.</param>
+  public TestHost(bool buildContainer = true)
   {
-    var connectionString = $"Data Source=file:{Guid.NewGuid():N}?mode=memory&cache=shared";
-    _keepAlive = new SqliteConnection(connectionString);
+    _keepAlive = new SqliteConnection(_connectionString);
     _keepAlive.Open();
-    var builder = new ContainerBuilder();
-    builder.RegisterModule(new HostModule(connectionString, Empresa));
-    builder.RegisterModule(new PluginModule());
-    configure?.Invoke(builder);
-    Container = builder.Build();
     using var db = NewDb();
     db.Database.EnsureCreated();
+    if (!buildContainer) return;
+    var builder = new ContainerBuilder();
+    Configure(builder);
+    Container = builder.Build();
   }
 
   public IContainer Container { get; }
 
+  /// <summary>What the host registers: its own module and the plug-in's.</summary>
+  public void Configure(ContainerBuilder builder)
+  {
+    builder.RegisterModule(new HostModule(_connectionString, Empresa));
+    builder.RegisterModule(new PluginModule());
+  }
+
   public T Get<T>() => Container.Resolve<T>();
 
-  public ExtendedAppDbContext NewDb() => Get<IDbContextFactory<ExtendedAppDbContext>>().CreateDbContext();
+  public ExtendedAppDbContext NewDb() => new(new DbContextOptionsBuilder<ExtendedAppDbContext>().UseSqlite(_connectionString).Options);
 
   /// <summary>Master data and two articles: A1 (barcodes, stock in two warehouses, two languages) and A2 (one row of each).</summary>
   public TestHost Seed()
@@ -72,7 +80,7 @@ public sealed class TestHost : IDisposable
 
   public void Dispose()
   {
-    Container.Dispose();
+    Container?.Dispose();
     _keepAlive.Dispose();
   }
 }

@@ -7,17 +7,17 @@ using MyApp.Common.Services;
 
 namespace MyApp.Articles.StdFormPlugin.Tests;
 
-/// <summary>bUnit context whose services come from the host's container (seeded), with bUnit's NavigationManager.</summary>
+/// <summary>bUnit context whose services are the host's Autofac container (seeded database), as the host builds it.</summary>
 public abstract class UiTest : BunitContext
 {
   protected UiTest(Action<ContainerBuilder> configure = null)
   {
-    Host = new TestHost(builder =>
+    Host = new TestHost(buildContainer: false).Seed();
+    Services.UseServiceProviderFactory(new AutofacServiceProviderFactory(builder =>
     {
-      builder.Register(_ => Services.GetRequiredService<NavigationManager>()).As<NavigationManager>().ExternallyOwned();
+      Host.Configure(builder);
       configure?.Invoke(builder);
-    }).Seed();
-    Services.AddFallbackServiceProvider(new AutofacServiceProvider(Host.Container));
+    }));
     JSInterop.Mode = JSRuntimeMode.Loose;
   }
 
@@ -25,7 +25,7 @@ public abstract class UiTest : BunitContext
 
   protected NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
 
-  protected IReadOnlyList<(string Message, AdsToastLevel Level)> Toasts => Host.Get<IAdsToastService>().Toasts;
+  protected IReadOnlyList<(string Message, AdsToastLevel Level)> Toasts => Services.GetRequiredService<IAdsToastService>().Toasts;
 
   protected override void Dispose(bool disposing)
   {
