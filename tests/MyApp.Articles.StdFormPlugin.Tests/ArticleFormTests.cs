@@ -1,4 +1,7 @@
+using System.Reflection;
 using AngleSharp.Dom;
+using Bunit.TestDoubles;
+using Microsoft.AspNetCore.Components;
 using Bunit;
 using Microsoft.EntityFrameworkCore;
 using MyApp.Articles.StdFormPlugin.Pages;
@@ -71,5 +74,135 @@ public class ArticleFormTests : UiTest
     Assert.Contains(Toasts, t => t.Level == AdsToastLevel.Success);
     Assert.EndsWith($"/article_form/{article.Id}", Navigation.Uri);
     page.WaitForAssertion(() => Assert.NotNull(page.Find("input[name=codi_textbox]").GetAttribute("readonly")));
+  }
+
+  private static void Save(IRenderedComponent<ArticleFormView> page) => Button(page, "Guardar").Click();
+
+  [Fact]
+  public void Saving_an_invalid_code_inserts_nothing_and_the_flyout_lists_the_validators_message()
+  {
+    var page = OpenPage();
+    page.Find("input[name=nomarticle_textbox]").Change("Sense codi");
+    Save(page);
+
+    Assert.Contains(Toasts, t => t.Message == "Registre invàlid, revisa els camps!" && t.Level == AdsToastLevel.Error);
+    Button(page, "Errors").Click();
+    Assert.Contains("Codi és un camp obligatori!", page.Find(".ads-validation-flyout").TextContent);
+
+    page.Find("input[name=codi_textbox]").Change("CODI-MOLT-LLARG-16");
+    Save(page);
+    page.WaitForAssertion(() => Assert.Contains("Màxim 15 caràcters", page.Find(".ads-validation-flyout").TextContent));
+    using var db = Host.NewDb();
+    Assert.Equal(2, db.Articles.Count());
+  }
+
+  [Fact]
+  public void Edit_loads_the_fields_and_saves_the_changed_name()
+  {
+    var a1 = Host.Article("A1");
+    var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
+    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+
+    Assert.NotNull(page.Find("input[name=codi_textbox]").GetAttribute("readonly"));
+    Assert.Equal("0", page.Find("select[name=familia_combobox]").GetAttribute("value"));
+    Assert.Equal("1", page.Find("select[name=controlstocks_combobox]").GetAttribute("value"));
+    Assert.Contains("700000 Vendes", page.Find("[name=compteventa_selector] input").GetAttribute("value"));
+    page.Find("input[name=nomarticle_textbox]").Change("Cargol inox");
+    Save(page);
+
+    page.WaitForAssertion(() => Assert.Equal("Cargol inox", Host.Article("A1").NomArticle));
+    Assert.Contains(Toasts, t => t.Level == AdsToastLevel.Success);
+  }
+
+  [Fact]
+  public void Clone_copies_the_fields_and_saves_a_second_article_with_a_new_code()
+  {
+    var a1 = Host.Article("A1");
+    var page = OpenPage($"/article_form/{a1.Id}?clone=true", a1.Id);
+    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+
+    Assert.Null(page.Find("input[name=codi_textbox]").GetAttribute("readonly"));
+    page.Find("input[name=codi_textbox]").Change("A1C");
+    Save(page);
+
+    page.WaitForAssertion(() => Assert.NotNull(Host.Article("A1C")));
+    var clone = Host.Article("A1C");
+    Assert.Equal(("Cargol", "FAM", "600000"), (clone.NomArticle, clone.CodiFamilia, clone.CodiCompteComptableCompra));
+    Assert.NotEqual(a1.Id, clone.Id);
+    Assert.Equal("Cargol", Host.Article("A1").NomArticle);
+  }
+
+  [Fact]
+  public void Delete_asks_first_No_keeps_the_article_and_Si_deletes_it_and_leaves()
+  {
+    var a2 = Host.Article("A2");
+    var page = OpenPage($"/article_form/{a2.Id}", a2.Id);
+    page.WaitForAssertion(() => Assert.Null(Button(page, "Eliminar").GetAttribute("disabled")));
+
+    Button(page, "Eliminar").Click();
+    page.Find(".ads-delete-message-popup .ads-popup-secondary").Click();
+    Assert.Empty(page.FindAll(".ads-delete-message-popup"));
+    Assert.NotNull(Host.Article("A2"));
+
+    Button(page, "Eliminar").Click();
+    page.Find(".ads-delete-message-popup .ads-popup-primary").Click();
+    page.WaitForAssertion(() => Assert.Null(Host.Article("A2")));
+    Assert.Contains(Toasts, t => t.Level == AdsToastLevel.Success);
+    Assert.EndsWith("/articles?reloadSettings=true", Navigation.Uri);
+  }
+
+  [Fact]
+  public void Close_leaves_at_once_without_changes_and_asks_first_with_changes()
+  {
+    var a1 = Host.Article("A1");
+    var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
+    page.Find("input[name=nomarticle_textbox]").Change("Canviat");
+
+    Button(page, "Tancar").Click();
+    page.Find(".ads-message-popup .ads-popup-secondary").Click();
+    Assert.EndsWith($"/article_form/{a1.Id}", Navigation.Uri);
+    Assert.Equal("Canviat", page.Find("input[name=nomarticle_textbox]").GetAttribute("value"));
+    Button(page, "Tancar").Click();
+    page.Find(".ads-message-popup .ads-popup-primary").Click();
+    Assert.EndsWith("/articles?reloadSettings=true", Navigation.Uri);
+    Assert.Equal("Cargol", Host.Article("A1").NomArticle);
+
+    var unchanged = OpenPage($"/article_form/{a1.Id}", a1.Id);
+    Button(unchanged, "Tancar").Click();
+    Assert.Empty(unchanged.FindAll(".ads-message-popup"));
+    Assert.EndsWith("/articles?reloadSettings=true", Navigation.Uri);
+  }
+
+  [Fact]
+  public void An_id_that_is_no_article_of_the_company_loads_nothing_and_sends_the_user_away()
+  {
+    var id = Guid.NewGuid();
+    Navigation.NavigateTo($"/article_form/{id}");
+    var page = Render<ArticleFormView>(p => p.Add(v => v.Id, id));
+
+    page.WaitForAssertion(() => Assert.Equal([$"/article_form/{id}", "/avis/SessioModelExpirat", "/articles?reloadSettings=true"],
+      ((BunitNavigationManager)Navigation).History.Reverse().Select(h => h.Uri)));
+    Assert.Empty(page.FindAll("input[name=codi_textbox][value=A1], input[name=codi_textbox][value=A2]"));
+  }
+
+  [Fact]
+  public void The_price_tabs_show_the_last_cost_price_and_render_empty_with_no_tab_plugin()
+  {
+    var a1 = Host.Article("A1");
+    var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
+
+    page.FindAll("[role=tab]").First(t => t.TextContent == "Preus tarifes").Click();
+    Assert.Equal("12.5", page.Find(".tab-pane input[type=number]").GetAttribute("value"));
+    page.FindAll("[role=tab]").First(t => t.TextContent == "Preus clients").Click();
+    Assert.Empty(page.Find(".tab-pane").TextContent.Trim());
+  }
+
+  [Fact]
+  public async Task The_menu_item_of_the_navigation_plugin_leads_to_the_page_route()
+  {
+    var item = Assert.Single(await new HtmlFragmentNavigationPlugin().GetNavigationItemsAsync());
+
+    var routes = typeof(ArticleFormView).GetCustomAttributes<RouteAttribute>().Select(r => r.Template.Trim('/'));
+    Assert.Contains(item.Url.Trim('/'), routes);
   }
 }

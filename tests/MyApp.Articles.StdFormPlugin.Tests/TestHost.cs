@@ -64,6 +64,7 @@ public sealed class TestHost : IDisposable
     a2.ExistenciaMagatzems.Add(new ExistenciaMagatzem(Guid.NewGuid(), Empresa, "A2", 1, 3, 0, 5, "A-2"));
     a2.ArticleIdiomes.Add(new ArticleIdioma(Guid.NewGuid(), Empresa, "A2", "ca", "Femella"));
     db.AddRange(a1, a2);
+    db.Entry(a1).Property(a => a.UltimPreuCost).CurrentValue = 12.5m;
     db.SaveChanges();
     return this;
   }
