@@ -1,6 +1,5 @@
 using AngleSharp.Dom;
 using Bunit;
-using FluentValidation;
 using Microsoft.AspNetCore.Components;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -14,14 +13,6 @@ namespace MyApp.Articles.StdFormPlugin.Tests;
 /// <summary>The article form's tabs: barcodes, stock per warehouse and names per language, through their grids and popups.</summary>
 public class ArticleTabsTests : UiTest
 {
-  public ArticleTabsTests()
-  {
-    // FluentValidationValidator asks the injected IServiceProvider: bUnit hands it its own scope, which does not fall back.
-    Services.AddTransient(_ => Host.Get<IValidator<CBarraModel>>());
-    Services.AddTransient(_ => Host.Get<IValidator<ExistenciaMagatzemModel>>());
-    Services.AddTransient(_ => Host.Get<IValidator<ArticleIdiomaModel>>());
-  }
-
   private static ArticleRootModel Root() => new() { PkeysDto = new ArticlePkeysReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "A1" } };
 
   /// <summary>Renders a tab's grid for A1 and waits until it lists its rows.</summary>
