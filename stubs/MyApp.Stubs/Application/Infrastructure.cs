@@ -53,8 +53,7 @@ namespace MyApp.Application.Infrastructure.DbMessages
     {
       [0] = "No s'ha pogut completar l'operació",
       [1] = "Operació realitzada correctament",
-      [-1] = "El registre ja existeix",
-      [-2] = "El registre no existeix",
+      [-1] = "Les dades no són vàlides",
     };
 
     public static string GetDbMessageMap(int dbResult) =>
