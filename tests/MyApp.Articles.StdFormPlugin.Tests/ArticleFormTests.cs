@@ -4,6 +4,9 @@ using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
 using Bunit;
 using Microsoft.EntityFrameworkCore;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using MyApp.Articles.StdFormPlugin.Data.Requests;
 using MyApp.Articles.StdFormPlugin.Pages;
 using MyApp.Common.Services;
 
@@ -88,6 +91,8 @@ public class ArticleFormTests : UiTest
     Assert.Contains(Toasts, t => t.Message == "Registre invàlid, revisa els camps!" && t.Level == AdsToastLevel.Error);
     Button(page, "Errors").Click();
     Assert.Contains("Codi és un camp obligatori!", page.Find(".ads-validation-flyout").TextContent);
+    Assert.All(["Tipus unitat", "Familia", "Compta de compres", "Compta de ventes"],
+      field => Assert.Contains($"{field} és un camp obligatori!", page.Find(".ads-validation-flyout").TextContent));
 
     page.Find("input[name=codi_textbox]").Change("CODI-MOLT-LLARG-16");
     Save(page);
@@ -97,7 +102,7 @@ public class ArticleFormTests : UiTest
   }
 
   [Fact]
-  public void Edit_loads_the_fields_and_saves_the_changed_name()
+  public async Task Edit_loads_the_fields_and_saves_the_changed_name_and_a_failed_save_keeps_the_changes()
   {
     var a1 = Host.Article("A1");
     var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
@@ -112,6 +117,13 @@ public class ArticleFormTests : UiTest
 
     page.WaitForAssertion(() => Assert.Equal("Cargol inox", Host.Article("A1").NomArticle));
     Assert.Contains(Toasts, t => t.Level == AdsToastLevel.Success);
+
+    await Services.GetRequiredService<IMediator>().Send(new EliminarArticleReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "A1" });
+    page.Find("input[name=nomarticle_textbox]").Change("Cargol llautó");
+    Save(page);
+    page.WaitForAssertion(() => Assert.Equal(("El registre no existeix", AdsToastLevel.Error), Toasts[^1]));
+    Assert.Equal("Cargol llautó", page.Find("input[name=nomarticle_textbox]").GetAttribute("value"));
+    Assert.Null(Button(page, "Guardar").GetAttribute("disabled"));
   }
 
   [Fact]

@@ -41,6 +41,9 @@ public class HandlerRulesTests
       (await mediator.Send(NewArticleReq(""))).Succeeded,
       (await mediator.Send(NewArticleReq("CODI-DE-MES-DE-15"))).Succeeded,
       (await mediator.Send(NewArticleReq("A3") with { CodiProveidor = 0 })).Succeeded,
+      (await mediator.Send(NewArticleReq("A3") with { CodiCompteComptableCompra = "" })).Succeeded,
+      (await mediator.Send(NewArticleReq("A3") with { CodiCompteComptableVenta = "" })).Succeeded,
+      (await mediator.Send(new ModificarArticleReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "A1", NomArticle = "X", CodiUnitatArticle = "UN", CodiFamilia = "FAM", CodiProveidor = 10, CodiTipusIva = 1, CodiCompteComptableCompra = "600000" })).Succeeded,
       (await mediator.Send(new ModificarArticleReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "A1", NomArticle = new string('x', 41), CodiProveidor = 10, CodiTipusIva = 1 })).Succeeded,
       (await mediator.Send(new AltaCBarraReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "A1", CodiCBarra = "123", CodiTipusCBarra = 0 })).Succeeded,
       (await mediator.Send(new EliminarCBarraReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "", CodiCBarra = "8400000000001" })).Succeeded,
@@ -58,7 +61,7 @@ public class HandlerRulesTests
   }
 
   [Fact]
-  public async Task An_edit_or_a_delete_of_an_article_that_does_not_exist_fails()
+  public async Task An_edit_or_a_delete_of_an_article_that_does_not_exist_fails_as_not_found()
   {
     using var host = new TestHost().Seed();
     var mediator = host.Get<IMediator>();
@@ -66,15 +69,24 @@ public class HandlerRulesTests
     var edit = await mediator.Send(new ModificarArticleReq
     {
       CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", NomArticle = "X", CodiUnitatArticle = "UN", CodiFamilia = "FAM",
-      CodiTipusIva = 1, CodiProveidor = 10
+      CodiTipusIva = 1, CodiProveidor = 10, CodiCompteComptableCompra = "600000", CodiCompteComptableVenta = "700000"
     });
-    var delete = await mediator.Send(new EliminarArticleReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX" });
+    var barcode = await mediator.Send(new AltaCBarraReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", CodiCBarra = "123", CodiTipusCBarra = 1 });
+    var others = new[]
+    {
+      (await mediator.Send(new EliminarArticleReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX" })).Messages,
+      (await mediator.Send(new ModificarCBarraReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", CodiCBarra = "123", CodiTipusCBarra = 1 })).Messages,
+      (await mediator.Send(new EliminarCBarraReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", CodiCBarra = "123" })).Messages,
+      (await mediator.Send(new ModificarExistenciaMagatzemReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", CodiMagatzem = 1 })).Messages,
+      (await mediator.Send(new ModificarArticleIdiomaReq { CodiEmpresa = TestHost.Empresa, CodiArticle = "NOEXISTEIX", CodiIdioma = "ca", NomArticle = "X" })).Messages,
+      edit.Messages,
+    };
 
-    Assert.False(edit.Succeeded);
-    Assert.False(delete.Succeeded);
-    Assert.NotEmpty(delete.Messages.Single());
+    Assert.Equal((false, "El registre no existeix", -2), (barcode.Succeeded, barcode.Messages.Single(), barcode.Data.ResultCode));
+    Assert.All(others, m => Assert.Equal("El registre no existeix", m.Single()));
     using var db = host.NewDb();
     Assert.Equal(2, db.Articles.Count());
+    Assert.Equal(3, db.CBarres.Count());
   }
 
   [Fact]

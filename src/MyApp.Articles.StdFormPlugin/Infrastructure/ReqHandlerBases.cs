@@ -22,7 +22,7 @@ public abstract class ReqHandlerBase<TReq, TData>
     public string MethodInvoker { get; set; } = string.Empty;
     public int DbIResult { get; set; }
 
-    /// <summary>True when the result reads from the context after the handler returns (a queryable).</summary>
+    /// <summary>True when a succeeded result reads from the context after the handler returns (a queryable).</summary>
     protected virtual bool KeepContextOpen => false;
 
     public async Task<Result<TData>> ExecuteHandlerAsync(TReq req, IsolationLevel isolationLevel,
@@ -30,10 +30,11 @@ public abstract class ReqHandlerBase<TReq, TData>
     {
         var ctx = _dbCtxWrapperFactory.Create();
         ITxWrapper tx = null;
+        Result<TData> result = null;
         try
         {
             tx = await ctx.BeginTransactionAsync(isolationLevel, cancellationToken);
-            var result = await handleDelegate(req, ctx, tx, cancellationToken);
+            result = await handleDelegate(req, ctx, tx, cancellationToken);
             if (result.Succeeded) await tx.CommitAsync(cancellationToken);
             else await tx.RollbackAsync(cancellationToken);
             return result;
@@ -42,12 +43,12 @@ public abstract class ReqHandlerBase<TReq, TData>
         {
             if (tx is not null) await tx.RollbackAsync();
             LogError(ex, $"{MethodInvoker}: {ex.Message}");
-            return await Result<TData>.FailAsync(default, ex.Message);
+            return result = await Result<TData>.FailAsync(default, ex.Message);
         }
         finally
         {
             if (tx is not null) await tx.DisposeAsync();
-            if (!KeepContextOpen) await ctx.DisposeAsync();
+            if (!KeepContextOpen || result is not { Succeeded: true }) await ctx.DisposeAsync();
         }
     }
 

@@ -291,8 +291,11 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             else
             {
                 dbResult = await ModificarModelHandlerAsync();
-                await RefreshModelModificatAsync(EditModel.Id);
-                RefreshRootModel();
+                if (dbResult.Succeeded)
+                {
+                    await RefreshModelModificatAsync(EditModel.Id);
+                    RefreshRootModel();
+                }
             }
 
             DisplayToast(dbResult);

@@ -54,6 +54,7 @@ namespace MyApp.Application.Infrastructure.DbMessages
       [0] = "No s'ha pogut completar l'operació",
       [1] = "Operació realitzada correctament",
       [-1] = "Les dades no són vàlides",
+      [-2] = "El registre no existeix",
     };
 
     public static string GetDbMessageMap(int dbResult) =>

@@ -112,8 +112,8 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             _formAction = formAction;
 
             SetUIFlags(
-                        mostrarSortirPopupVisible: MostrarSortirPopupVisible,
-                        isDirty: IsDirty,
+                        mostrarSortirPopupVisible: false,
+                        isDirty: false,
                         expandGroups: true,
                         isLoadingForm: true,
 

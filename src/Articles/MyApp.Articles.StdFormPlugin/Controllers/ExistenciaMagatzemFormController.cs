@@ -160,7 +160,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             OnFormIsClosing = onFormIsClosing;
 
             _formAction = formAction;
-            SetUIFlags(MostrarSortirPopupVisible, IsDirty, true, true,IsValidationFlyoutOpen, IsValidationFlyoutButtonVisible, true);
+            SetUIFlags(false, false, true, true,IsValidationFlyoutOpen, IsValidationFlyoutButtonVisible, true);
 
             ExistenciaMagatzemModel model = null!;
 

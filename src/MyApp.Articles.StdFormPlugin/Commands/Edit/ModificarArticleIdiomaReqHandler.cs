@@ -50,7 +50,7 @@ internal class ModificarArticleIdiomaReqHandler : ModificarReqHandlerBase<Articl
         }
        
         Article? article = await ctx.FindAsync<Article>(req.CodiEmpresa, req.CodiArticle);
-        if (article is null) return await FailedResponseAsync(DbIResult);
+        if (article is null) return await FailedResponseAsync(DbIResult = -2);
         
         ModificarArticleIdioma(article, req);
 

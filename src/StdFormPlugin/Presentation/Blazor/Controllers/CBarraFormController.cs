@@ -177,10 +177,10 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
       //Mentre carreguem el formulari
       // mostrem el flag de IsLoading a true
       SetUIFlags(
-        MostrarSortirPopupVisible,
-        MostrarEliminarModelPopupVisible,
-        IsEliminarModelButtonEnabled,
-        IsDirty,
+        mostrarSortirPopupVisible: false,
+        mostrarEliminarModelPopupVisible: false,
+        isEliminarModelButtonEnabled: false,
+        isDirty: false,
         expandGroups: true,
         isLoadingForm: true,
         isValidationFlyoutOpen: IsValidationFlyoutOpen,

@@ -56,7 +56,7 @@ namespace MyApp.Articles.StdFormPlugin.Commands.Delete
             Article? article;
             // 1 READ
             article = await ctx.FindAsync<Article>(new object[] { req.CodiEmpresa!, req.CodiArticle! });
-            if (article == null) return await FailedResponseAsync(DbIResult);
+            if (article == null) return await FailedResponseAsync(DbIResult = -2);
             article.EliminarCBarra(req.CodiCBarra);
             DbIResult = await ctx.SaveChangesAsync(cancellationToken);
             if (IsDbSuccess(DbIResult))

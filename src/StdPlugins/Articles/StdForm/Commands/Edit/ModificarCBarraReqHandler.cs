@@ -56,7 +56,7 @@ namespace MyApp.Articles.StdFormPlugin.Commands.Edit
             object[] pkeys = [req.CodiEmpresa!, req.CodiArticle!];            
             // 1 READ
             article = await ctx.FindAsync<Article>(pkeys);
-            if (article == null) return await FailedResponseAsync(DbIResult);
+            if (article == null) return await FailedResponseAsync(DbIResult = -2);
 
             // 2 UPDATE
             ModificarCBarra(article, req);

@@ -32,11 +32,11 @@ public class AltaArticleReqValidator : AbstractValidator<AltaArticleReq>
             .WithMessage(x => localizer["Proveïdor habitual és un camp obligatori!"]!);
 
         RuleFor(request => request.CodiUnitatArticle)
-            .Must(x => x != null)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
             .WithMessage(x => localizer["Tipus unitat és un camp obligatori!"]!);
 
         RuleFor(request => request.CodiFamilia)
-            .Must(x => x != null)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
             .WithMessage(x => localizer["Familia és un camp obligatori!"]!);
 
         RuleFor(request => request.CodiTipusIva)
@@ -44,11 +44,11 @@ public class AltaArticleReqValidator : AbstractValidator<AltaArticleReq>
             .WithMessage(x => localizer["Tipus IVA és un camp obligatori!"]!);
 
         RuleFor(request => request.CodiCompteComptableCompra)
-            .Must(x => x != null)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
             .WithMessage(x => localizer["Compta de compres és un camp obligatori!"]!);
 
         RuleFor(request => request.CodiCompteComptableVenta)
-            .Must(x => x != null)
+            .Must(x => !string.IsNullOrWhiteSpace(x))
             .WithMessage(x => localizer["Compta de ventes és un camp obligatori!"]!);
     }
 }

@@ -70,7 +70,7 @@ internal class AltaCBarraReqHandler : AltaReqHandlerBase<CBarra, AltaCBarraReq, 
         var article = await ctx.FindAsync<Article>([req.CodiEmpresa, req.CodiArticle]);
 
         if (article == null)
-            return await FailedResponseAsync(DbIResult);
+            return await FailedResponseAsync(DbIResult = -2);
 
         registre = CreaCBarra(article, req);
 
