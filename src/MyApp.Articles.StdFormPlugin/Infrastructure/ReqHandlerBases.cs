@@ -30,25 +30,26 @@ public abstract class ReqHandlerBase<TReq, TData>
     {
         var ctx = _dbCtxWrapperFactory.Create();
         ITxWrapper tx = null;
-        Result<TData> result = null;
+        var keepContextOpen = false;
         try
         {
             tx = await ctx.BeginTransactionAsync(isolationLevel, cancellationToken);
-            result = await handleDelegate(req, ctx, tx, cancellationToken);
+            var result = await handleDelegate(req, ctx, tx, cancellationToken);
             if (result.Succeeded) await tx.CommitAsync(cancellationToken);
             else await tx.RollbackAsync(cancellationToken);
+            keepContextOpen = KeepContextOpen && result.Succeeded;
             return result;
         }
         catch (Exception ex)
         {
             if (tx is not null) await tx.RollbackAsync();
             LogError(ex, $"{MethodInvoker}: {ex.Message}");
-            return result = await Result<TData>.FailAsync(default, ex.Message);
+            return await Result<TData>.FailAsync(default, ex.Message);
         }
         finally
         {
             if (tx is not null) await tx.DisposeAsync();
-            if (!KeepContextOpen || result is not { Succeeded: true }) await ctx.DisposeAsync();
+            if (!keepContextOpen) await ctx.DisposeAsync();
         }
     }
 
