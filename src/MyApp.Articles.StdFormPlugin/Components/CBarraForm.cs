@@ -76,7 +76,7 @@ public class CBarraForm : CBarraFormBase
                                     __builder7.AddAttribute(50, "ChildContent", (RenderFragment<object>)((context) => (__builder8) => {
                                         __builder8.OpenComponent<AdsComboBox<TipusCBarraMinimalRes, TipusCBarraMinimalRes>>(51);
                                         __builder8.AddComponentParameter(52, "name", "tipuscbarra_combobox");
-                                        __builder8.AddComponentParameter(53, "Data", Controller.TipusCBarresDataSource);
+                                        __builder8.AddComponentParameter(53, "DataSource", Controller.TipusCBarresDataSource);
                                         __builder8.AddComponentParameter(54, "DropDownVisibleChanged", EventCallback.Factory.Create<bool>(this, (bool value) => Controller.OnDropDownTipusCBarraVisibleChangedAsync(value)));
                                         __builder8.AddComponentParameter(55, "SelectedItemChanged", EventCallback.Factory.Create<TipusCBarraMinimalRes>(this, (TipusCBarraMinimalRes value) => Controller.OnSelectedTipusCBarraEventHandlerAsync(value)));
                                         __builder8.AddComponentParameter(56, "DisplayFormat", "{0} {1}");

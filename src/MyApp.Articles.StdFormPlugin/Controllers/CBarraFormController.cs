@@ -142,11 +142,11 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
     public bool GetPopupVisible() => _showPopupForm;
 
-    public bool GetIsCodiReadOnly() => _formAction == FormAction.MODIFICAR;
+    public bool GetIsCodiReadOnly() => _formAction == FormAction.Modificar;
 
     public bool GetCanSave() => IsDirty;
 
-    public bool GetDependentTabsVisible() => _formAction == FormAction.MODIFICAR; 
+    public bool GetDependentTabsVisible() => _formAction == FormAction.Modificar; 
     
     public bool GetTancarPopupVisible() => MostrarSortirPopupVisible;
     
@@ -195,11 +195,11 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
       //per a cada acció del formuari
       //tindrem un modes corresponent
-      if (formAction == FormAction.ALTA)
+      if (formAction == FormAction.Alta)
         model =  await InitAltaModelAsync();
-      if (formAction == FormAction.MODIFICAR)
+      if (formAction == FormAction.Modificar)
         model = await InitModificarModelAsync(pkeys);
-      if (formAction == FormAction.CLONAR)
+      if (formAction == FormAction.Clonar)
         model = await InitClonarModelAsync(pkeys);
 
       //si la inicialització del model s'ha realitzat correctament
@@ -339,7 +339,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         );
 
       //pasem el formulari al estat de modificar
-      _formAction = FormAction.MODIFICAR;
+      _formAction = FormAction.Modificar;
 
       //copiem les pkeys retornades pel facade
       if (response.Data.PkeysReq != null)
@@ -549,7 +549,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
       //en creació o clonació
       //cridarem al handler d'alta de registre
-      if (_formAction == FormAction.ALTA || _formAction == FormAction.CLONAR){
+      if (_formAction == FormAction.Alta || _formAction == FormAction.Clonar){
         dbResult = await AltaModelHandlerAsync();
       }
       else {

@@ -318,7 +318,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
     public async Task AltaModelAsync()
     {
       //show popup
-      PopupFormAction = FormAction.ALTA;
+      PopupFormAction = FormAction.Alta;
       SetUIFlags(
         IsLoadingGrid,
         this.MostrarEliminarModelPopupVisible,
@@ -332,7 +332,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
     {
       if (model != null)
       {
-        PopupFormAction = FormAction.MODIFICAR;
+        PopupFormAction = FormAction.Modificar;
         var pkeys = GetPkeyValues(model);
         this.CBarraPkeys = new() {
           CodiEmpresa = (int)pkeys[0]
@@ -395,7 +395,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
     {
       if (model != null)
       {
-        PopupFormAction = FormAction.CLONAR;
+        PopupFormAction = FormAction.Clonar;
         var pkeys = GetPkeyValues(model);
         this.CBarraPkeys = new() {
           CodiEmpresa = (int)pkeys[0]

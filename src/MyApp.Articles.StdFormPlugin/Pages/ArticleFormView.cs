@@ -34,18 +34,18 @@ public class ArticleFormViewBase : ComponentBase
         await base.OnInitializedAsync();
         if (Guid.Empty == Id)
         {
-            FormAction = FormAction.Create;
+            FormAction = FormAction.Alta;
         }
         else
         {
             var uri = NavigationManager.ToAbsoluteUri(NavigationManager.Uri);
             if (QueryHelpers.ParseQuery(uri.Query).TryGetValue("clone", out var _clone))
             {
-                FormAction = (Convert.ToBoolean(_clone.ToString())) ? FormAction.Clone : FormAction.Edit;
+                FormAction = (Convert.ToBoolean(_clone.ToString())) ? FormAction.Clonar : FormAction.Modificar;
             }
             else
             {
-                FormAction = FormAction.Edit;
+                FormAction = FormAction.Modificar;
             }
         }
     }

@@ -3,19 +3,13 @@ using System.ComponentModel.DataAnnotations;
 
 namespace MyApp.Common.Enums;
 
-/// <summary>What a form was opened for; the aliases are the spellings the plugin's files use.</summary>
+/// <summary>What a form was opened for.</summary>
 public enum FormAction
 {
   None = 0,
   Alta = 1,
   Modificar = 2,
-  Clonar = 3,
-  ALTA = Alta,
-  MODIFICAR = Modificar,
-  CLONAR = Clonar,
-  Create = Alta,
-  Edit = Modificar,
-  Clone = Clonar
+  Clonar = 3
 }
 
 public enum SNEnum
