@@ -1,7 +1,6 @@
 using MyApp.Articles.StdFormPlugin.Data.Models;
 using MyApp.Domain.Entities;
 using MyApp.Application.Abstractions.Specifications;
-using MyApp.Domain.Entities;
 using MyApp.Application.Features.ArticleFeatures.Specifications;
 using MyApp.Application.Infrastructure.DbMessages;
 using MyApp.Articles.StdFormPlugin.Data.Requests;
@@ -18,16 +17,9 @@ using Microsoft.EntityFrameworkCore;
 using MyApp.Articles.StdSharedPlugin.App.Translations;
 using Dotnetsvcs.Svc.Abstractions;
 using MyApp.Articles.StdFormPlugin.Data.Projections;
-using MyApp.Domain.Entities;
-using MyApp.Application.Abstractions.Specifications;
-using MyApp.Domain.Entities;
-using MyApp.Domain.Entities;
-using MyApp.Articles.StdFormPlugin.Data.Requests;
-using MyApp.Articles.StdFormPlugin.Infrastructure;
 
 
 using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Localization;
 using MediatR;
 using System.Linq.Expressions;
 using System.Net.WebSockets;

@@ -13,20 +13,10 @@ using Microsoft.Extensions.Localization;
 using Dotnetsvcs.DbCtx.Abstractions.Transactions;
 using Microsoft.AspNetCore.Http.HttpResults;
 using Dotnetsvcs.Svc.Abstractions;
-using MyApp.Articles.StdFormPlugin.Data.Requests;
-using MyApp.Articles.StdFormPlugin.Infrastructure;
-using MyApp.Articles.StdFormPlugin.Data.Responses;
-using MyApp.Articles.StdFormPlugin.Data.Projections;
-using MyApp.Domain.Entities;
-using MyApp.Domain.Entities;
-using MyApp.Application.Abstractions.Specifications;
-using MyApp.Domain.Entities;
-using MyApp.Domain.Entities;
 using Microsoft.EntityFrameworkCore;
 
 using Microsoft.Extensions.Logging;
 using MediatR;
-using Microsoft.Extensions.Localization;
 using System.Linq.Expressions;
 
 namespace MyApp.Articles.StdFormPlugin.Queries;
