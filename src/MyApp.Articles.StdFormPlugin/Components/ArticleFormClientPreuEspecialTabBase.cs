@@ -34,7 +34,7 @@ public class ArticleFormClientPreuEspecialTabBase : ComponentBase, IDisposable
     {
         await base.OnInitializedAsync();
 
-        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider!.GetPlugins().Any())
+        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
             _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
             var result = await _articleFormTabTabPlugin.GetClientPreuEspecialTabItemsAsync(Id);

@@ -34,7 +34,7 @@ public class ArticleFormProveidorPreuEspecialTabBase : ComponentBase, IDisposabl
     {
         await base.OnInitializedAsync();
 
-        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider!.GetPlugins().Any())
+        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
             _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
             var result = await _articleFormTabTabPlugin.GetProveidorPreuEspecialTabItemsAsync(Id);

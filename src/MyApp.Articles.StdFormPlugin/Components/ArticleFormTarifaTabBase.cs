@@ -44,7 +44,7 @@ public class ArticleFormTarifaTabBase : ComponentBase, IDisposable
     {
         await base.OnInitializedAsync();
 
-        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider!.GetPlugins().Any())
+        if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
             _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
             var result = await _articleFormTabTabPlugin.GetTarifaTabItemsAsync(Id);

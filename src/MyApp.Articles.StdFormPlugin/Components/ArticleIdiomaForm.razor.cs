@@ -68,7 +68,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
     {
         builder.OpenComponent<EditForm>(15);
         builder.AddComponentParameter(16, "name", "ArticleIdioma_form");
-        builder.AddComponentParameter(17, "Model", (object)Controller.EditModel);
+        builder.AddComponentParameter(17, "Model", Controller.EditModel);
         builder.AddComponentParameter(18, "OnValidSubmit",
             EventCallback.Factory.Create<EditContext>(this, new Func<Task>(Controller.HandleValidSubmitAsync)));
         builder.AddComponentParameter(19, "OnInvalidSubmit",

@@ -39,7 +39,7 @@ public class ArticleIdiomaFormBase : ComponentBase, IDisposable
 
         if (Controller != null && RootModel != null)
         {
-            Controller.OnFormStateChanged += new Action(StateHasChanged);
+            Controller.OnFormStateChanged += StateHasChanged;
             await Controller.InitFormAsync(RootModel, PopupFormAction, ArticleIdiomaPkeys, OnFormIsClosing);
         }
     }
@@ -70,7 +70,7 @@ public class ArticleIdiomaFormBase : ComponentBase, IDisposable
             {
                 // Dispose managed resources here
                 if (Controller != null)
-                    Controller.OnFormStateChanged -= new Action(StateHasChanged);
+                    Controller.OnFormStateChanged -= StateHasChanged;
             }
 
             _disposed = true;

@@ -42,7 +42,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
         private void BuildStackItems(RenderTreeBuilder builder)
         {
             builder.OpenComponent<AdsGrid>(9);
-            builder.AddComponentParameter(10, "Data", (object)Controller.DataSource);
+            builder.AddComponentParameter(10, "Data", Controller.DataSource);
             builder.AddComponentParameter(11, "KeyFieldNames", Controller.KeyFieldNames);
             builder.AddComponentParameter(12, "CssClass", "mt-1");
             builder.AddAttribute(13, "Columns", (RenderFragment)BuildGridColumns);

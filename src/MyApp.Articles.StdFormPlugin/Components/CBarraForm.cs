@@ -36,7 +36,7 @@ public class CBarraForm : CBarraFormBase
                 __builder2.AddAttribute(14, "ChildContent", (RenderFragment)((__builder3) => {
                     __builder3.OpenComponent<EditForm>(15);
                     __builder3.AddComponentParameter(16, "name", "codibarra_form");
-                    __builder3.AddComponentParameter(17, "Model", (object)Controller.EditModel);
+                    __builder3.AddComponentParameter(17, "Model", Controller.EditModel);
                     __builder3.AddComponentParameter(18, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleValidSubmitAsync));
                     __builder3.AddComponentParameter(19, "OnInvalidSubmit", EventCallback.Factory.Create<EditContext>(this, Controller.HandleInvalidSubmitAsync));
                     __builder3.AddAttribute(20, "ChildContent", (RenderFragment<EditContext>)((EditContext EditFormContext) => (__builder4) => {

@@ -113,8 +113,8 @@ public class CBarraGrid : CBarraGridBase
                     if (Controller.ShowPopupForm)
                        {
                            __builder3.OpenComponent<CBarraForm>(66);
-                           __builder3.AddComponentParameter(67, "RootModel", (ArticleRootModel?)Controller.RootModel!);
-                           __builder3.AddComponentParameter(68, "CBarraPkeys", (CBarraPkeysReq?)Controller.CBarraPkeys!);
+                           __builder3.AddComponentParameter(67, "RootModel", Controller.RootModel);
+                           __builder3.AddComponentParameter(68, "CBarraPkeys", Controller.CBarraPkeys);
                            __builder3.AddComponentParameter(69, "PopupFormAction", Controller.PopupFormAction);
                            __builder3.AddComponentParameter(70, "OnFormIsClosing", EventCallback.Factory.Create(this, async()=>{await Controller.PopupFormIsClosedAsync();}));
                            __builder3.CloseComponent();

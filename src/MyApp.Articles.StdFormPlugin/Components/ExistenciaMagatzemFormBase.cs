@@ -34,7 +34,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
 
             if (Controller != null && RootModel != null)
             {
-                Controller!.OnFormStateChanged += StateHasChanged;
+                Controller.OnFormStateChanged += StateHasChanged;
                 await Controller.InitFormAsync(RootModel, PopupFormAction, ExistenciaMagatzemPkeys, OnFormIsClosing);
             }
         }
@@ -56,7 +56,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
                 {
                     if (Controller != null)
                     {
-                        Controller!.OnFormStateChanged -= StateHasChanged;
+                        Controller.OnFormStateChanged -= StateHasChanged;
                     }
                 }
 

@@ -27,7 +27,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
             await base.OnInitializedAsync();
             if (Controller != null)
             {
-                Controller!.OnStateChanged += StateHasChanged;
+                Controller.OnStateChanged += StateHasChanged;
             }
         }
 
@@ -47,7 +47,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
 
             if (!firstRender || Controller == null) return;
 
-            await ((IBaseGridController)Controller)!.InitGridAsync();
+            await Controller.InitGridAsync();
         }
         #endregion
 
@@ -67,7 +67,7 @@ namespace MyApp.Articles.StdFormPlugin.Components
                 {
                     if (Controller != null)
                     {
-                        Controller!.OnStateChanged -= StateHasChanged;
+                        Controller.OnStateChanged -= StateHasChanged;
                     }
                 }
 

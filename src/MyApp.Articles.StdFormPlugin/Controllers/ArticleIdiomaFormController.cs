@@ -203,7 +203,6 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             args.Cancel = true;
 
             await TancarFormAsync();
-            return;
         }
 
         #endregion

@@ -92,9 +92,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
                 isLoadingGrid: true,
                 showPopupForm: ShowPopupForm);
 
-            var _data = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
-
-            var data = _data;
+            var data = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = string.Join(";", KeyFieldNames);

@@ -137,13 +137,10 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         ShowPopupForm
       );
 
-      var query = await _facade.LoadDataSourceAsync(
+      var data = await _facade.LoadDataSourceAsync(
         RootModel.PkeysDto.CodiEmpresa,
         RootModel.PkeysDto.CodiArticle
       );
-
-      //copy query in local var
-      var data = query;
 
       DataSource = new EntityInstantFeedbackSource(args => {
 

@@ -162,7 +162,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             _formAction = formAction;
             SetUIFlags(false, false, true, true,IsValidationFlyoutOpen, IsValidationFlyoutButtonVisible, true);
 
-            ExistenciaMagatzemModel model = null!;
+            ExistenciaMagatzemModel model = null;
 
             if (formAction == FormAction.Modificar)
                 model = await InitModificarModelAsync(pkeys);
@@ -253,7 +253,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #region Interfície UI ---------------------------------------------------------------------------
 
-        public string BuscarTrad(string trad) => Convert.ToString(_trad[trad])!;
+        public string BuscarTrad(string trad) => _trad[trad];
 
         public void CanviarEstatGroups()
         {
@@ -285,7 +285,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
             DisplayToast(dbResult);
 
-            if (dbResult.Succeeded == true)
+            if (dbResult.Succeeded)
             {
                 SetUIFlags(MostrarSortirPopupVisible, false, ExpandGroups, IsLoadingForm, IsValidationFlyoutOpen, IsValidationFlyoutButtonVisible, _showPopupForm);
             }

@@ -88,8 +88,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
             SetUIFlags(true, ShowPopupForm);
 
-            var tmp = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
-            IQueryable<ObtenirExistenciaMagatzemsTabularRes> data = tmp;
+            var data = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
 
             DataSource = new EntityInstantFeedbackSource(e =>
             {
@@ -126,8 +125,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             var pkeyValues = Array.Empty<object>();
             if (GridRef != null)
             {
-                var dsKeys = GridRef.KeyFieldNames;
-                foreach (var keyProperties in dsKeys)
+                foreach (var keyProperties in GridRef.KeyFieldNames)
                 {
                     pkeyValues = pkeyValues.Append(GridRef.GetDataItemValue(model, keyProperties)).ToArray();
                 }
@@ -150,7 +148,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #region IExistenciaMagatzemGridController -------------------------------------------------------------------------
 
-        public string BuscarTrad(string trad) => Convert.ToString(_trad[trad])!;
+        public string BuscarTrad(string trad) => _trad[trad];
 
         #endregion
 

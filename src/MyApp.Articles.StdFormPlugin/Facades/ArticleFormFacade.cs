@@ -91,27 +91,21 @@ public class ArticleFormFacade :
     articleModelDirector.Builder = articleModelBuilder;
     //minim
     articleModelDirector.BuildMinimal(true);
-    var model = articleModelBuilder.GetModel();
-
-    return model;
+    return articleModelBuilder.GetModel();
   }
 
   public async Task<ArticleModel> InitModificarModelAsync(Guid id)
   {
     var res = await _mediator.Send(new ObtenirArticleModificarReq() { Id = id });
 
-    var model = res.Data;
-
-    return model;
+    return res.Data;
   }
 
   public async Task<ArticleModel> InitClonarModelAsync(Guid id)
   {
     var response = await _mediator.Send(new ObtenirArticleClonarReq() { Id = id });
 
-    var model = response.Data;
-
-    return model;
+    return response.Data;
   }
 
   public async Task<Result<AltaArticleRes>> AltaModelAsync(ArticleModel model)

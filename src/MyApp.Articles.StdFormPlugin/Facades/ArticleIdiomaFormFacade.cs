@@ -37,9 +37,7 @@ public class ArticleIdiomaFormFacade :
   {
     var res = await _mediator.Send(new ObtenirArticleIdiomaModificarReq() { CodiEmpresa = codiEmpresa, CodiArticle = codiArticle, CodiIdioma = codiIdioma });
 
-    var model = res.Data;
-
-    return model;
+    return res.Data;
   }
 
   public async Task<Result<ModificarArticleIdiomaRes>> ModificarModelAsync(ArticleIdiomaModel model)

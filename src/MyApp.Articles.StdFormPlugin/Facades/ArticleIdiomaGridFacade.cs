@@ -31,9 +31,7 @@ public class ArticleIdiomaGridFacade :
   {
     var res = await _mediator.Send(new ObtenirArticleIdiomesTabularReq() { CodiEmpresa = codiEmpresa, CodiArticle = codiArticle });
 
-    var result = res.Data!;
-
-    return result;
+    return res.Data;
   }
 
   public void Dispose()

@@ -53,18 +53,14 @@ public class CBarraFormFacade :
   {
     var res = await _mediator.Send(new ObtenirCBarraModificarReq() { CodiEmpresa = codiEmpresa, CodiArticle = codiArticle, CodiCBarra = codiCBarra});
 
-    var model = res.Data;
-
-    return model;
+    return res.Data;
   }
 
   public async Task<CBarraModel> InitClonarModelAsync(int codiEmpresa, string codiArticle, string codiCBarra)
   {
     var response = await _mediator.Send(new ObtenirCBarraClonarReq() { CodiEmpresa = codiEmpresa, CodiArticle = codiArticle, CodiCBarra = codiCBarra });
 
-    var model = response.Data;
-
-    return model;
+    return response.Data;
   }
 
   public async Task<Result<AltaCBarraRes>> AltaModelAsync(CBarraModel model)

@@ -32,9 +32,7 @@ public class CBarraGridFacade :
   {
     var res = await _mediator.Send(new ObtenirCBarresTabularReq() { CodiEmpresa = codiEmpresa, CodiArticle = codiArticle });
 
-    var result = res.Data!;
-
-    return result;
+    return res.Data;
   }
 
   public async Task<Result<EliminarCBarraRes>> EliminarModelAsync(int codiEmpresa, string codiArticle, string codiCBarra)

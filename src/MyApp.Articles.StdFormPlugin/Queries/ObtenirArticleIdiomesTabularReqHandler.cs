@@ -56,7 +56,6 @@ public class ObtenirArticleIdiomesTabularReqHandler : QueryableReqHandlerBase<Ob
         var result = ctx.SetAsNoTracking<ArticleIdioma>()
              .Where(new GetArticleIdiomesSpc(req.CodiEmpresa, req.CodiArticle).ToExpression())
              .Select(projectionExpr)
-             .Cast<ObtenirArticleIdiomesTabularRes>()
              .OrderBy(c=>c.CodiIdioma)
              ;
 

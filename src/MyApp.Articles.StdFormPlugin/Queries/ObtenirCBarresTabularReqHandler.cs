@@ -54,7 +54,6 @@ public class ObtenirCBarresTabularReqHandler : QueryableReqHandlerBase<ObtenirCB
 
         var result = ctx.SetAsNoTracking<CBarra>().Where(new GetCBarresArticleSpc(req.CodiEmpresa, req.CodiArticle).ToExpression())
                                                     .Select(projectionExpr)
-                                                    .Cast<ObtenirCBarresTabularRes>()
                                                     .OrderBy(c => c.CodiCBarra);
 
         return await SuccedResponseAsync(result);

@@ -59,9 +59,7 @@ public class ObtenirExistenciaMagatzemModificarReqHandler :
     )
     {
         ExistenciaMagatzemModel? model = null;
-        ExistenciaMagatzem? entitat;
-
-        entitat = await ctx.Set<ExistenciaMagatzem>().Where(
+        var entitat = await ctx.Set<ExistenciaMagatzem>().Where(
             new GetExistenciaMagatzemSpc(
                 req.CodiEmpresa,
                 req.CodiArticle,

@@ -69,8 +69,7 @@ public class ObtenirExistenciaMagatzemsTabularReqHandler :
                 req.CodiEmpresa,
                 req.CodiArticle
             ).ToExpression()
-        ).Select<ExistenciaMagatzem, ObtenirExistenciaMagatzemsTabularRes>(projectionExpr)
-        .Cast<ObtenirExistenciaMagatzemsTabularRes>()
+        ).Select(projectionExpr)
         .OrderBy(c => c.CodiMagatzem);
 
         return await SuccedResponseAsync(result);

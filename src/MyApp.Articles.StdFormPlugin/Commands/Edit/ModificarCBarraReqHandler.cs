@@ -95,8 +95,7 @@ namespace MyApp.Articles.StdFormPlugin.Commands.Edit
 
         private CBarra ModificarCBarra(Article article, ModificarCBarraReq cmd)
         {
-            var cBarra = article.ModificarCBarra(cmd.CodiCBarra, cmd.CodiTipusCBarra);
-            return cBarra;
+            return article.ModificarCBarra(cmd.CodiCBarra, cmd.CodiTipusCBarra);
         }
 
         #endregion Private Methods

@@ -95,8 +95,7 @@ namespace MyApp.Articles.StdFormPlugin.Commands.Edit
 
         private ExistenciaMagatzem ModificarExistenciaMagatzem(Article article, ModificarExistenciaMagatzemReq cmd)
         {
-            var existenciaMagatzem = article.ModificarExistenciaMagatzem(cmd.CodiMagatzem, cmd.Existencia, cmd.ExistenciaMinima, cmd.ExistenciaMaxima, cmd.Ubicacio);
-            return existenciaMagatzem;
+            return article.ModificarExistenciaMagatzem(cmd.CodiMagatzem, cmd.Existencia, cmd.ExistenciaMinima, cmd.ExistenciaMaxima, cmd.Ubicacio);
         }
 
         #endregion Private Methods

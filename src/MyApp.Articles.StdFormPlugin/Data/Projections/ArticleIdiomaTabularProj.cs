@@ -18,16 +18,13 @@ public class ArticleIdiomaTabularProj
         await Task.CompletedTask;
 
         // Proces
-        Expression<Func<ArticleIdioma, ObtenirArticleIdiomesTabularRes>> retExp =
-            (ArticleIdioma entitat) => new ObtenirArticleIdiomesTabularRes
+        return (ArticleIdioma entitat) => new ObtenirArticleIdiomesTabularRes
             {
                 CodiEmpresa = entitat.CodiEmpresa,
                 CodiArticle = entitat.CodiArticle,
                 CodiIdioma = entitat.CodiIdioma,
                 NomArticle = entitat.NomArticle
             };
-
-        return retExp;
     }
 
     public void Dispose()

@@ -18,8 +18,7 @@ public class CBarraTabularProj
         await Task.CompletedTask;
 
         // Proces
-        Expression<Func<CBarra, ObtenirCBarresTabularRes>> retExp =
-            (CBarra cBarra) => new ObtenirCBarresTabularRes
+        return (CBarra cBarra) => new ObtenirCBarresTabularRes
             {
                 CodiEmpresa = cBarra.CodiEmpresa,
                 CodiArticle = cBarra.CodiArticle,
@@ -27,8 +26,6 @@ public class CBarraTabularProj
                 CodiTipusCBarra = cBarra.CodiTipusCBarra,
                 DescTipusCBarra = cBarra.TipusCBarra.Descripcio
             };
-
-        return retExp;
     }
 
     public void Dispose()

@@ -18,8 +18,7 @@ public class ExistenciaMagatzemTabularProj
         await Task.CompletedTask;
 
         // Proces
-        Expression<Func<ExistenciaMagatzem, ObtenirExistenciaMagatzemsTabularRes>> retExp =
-            (ExistenciaMagatzem entitat) => new ObtenirExistenciaMagatzemsTabularRes
+        return (ExistenciaMagatzem entitat) => new ObtenirExistenciaMagatzemsTabularRes
             {
                 CodiEmpresa = entitat.CodiEmpresa,
                 CodiArticle = entitat.CodiArticle,
@@ -30,8 +29,6 @@ public class ExistenciaMagatzemTabularProj
                 ExistenciaMaxima = entitat.ExistenciaMaxima,
                 Ubicacio = entitat.Ubicacio
             };
-
-        return retExp;
     }
 
     public void Dispose()
