@@ -21,7 +21,7 @@ builder.Host.ConfigureContainer<ContainerBuilder>(container =>
 {
   container.RegisterModule(new HostModule(builder.Configuration.GetConnectionString("Erp"), builder.Configuration.GetValue<int>("CodiEmpresa")));
   container.RegisterModule(new PluginModule());
-  container.RegisterType<HtmlFragmentNavigationPlugin>().As<INavigationPlugin>().SingleInstance();
+  container.RegisterType<ArticleFormNavigationPlugin>().As<INavigationPlugin>().SingleInstance();
 });
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AddAuthentication(LocalSignIn.SchemeName).AddScheme<AuthenticationSchemeOptions, LocalSignIn>(LocalSignIn.SchemeName, null);

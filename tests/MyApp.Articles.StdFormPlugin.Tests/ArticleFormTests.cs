@@ -212,7 +212,7 @@ public class ArticleFormTests : UiTest
   [Fact]
   public async Task The_menu_item_of_the_navigation_plugin_leads_to_the_page_route()
   {
-    var item = Assert.Single(await new HtmlFragmentNavigationPlugin().GetNavigationItemsAsync());
+    var item = Assert.Single(await new ArticleFormNavigationPlugin().GetNavigationItemsAsync());
 
     var routes = typeof(ArticleFormView).GetCustomAttributes<RouteAttribute>().Select(r => r.Template.Trim('/'));
     Assert.Contains(item.Url.Trim('/'), routes);

@@ -22,7 +22,7 @@ public class ArticleFormClientPreuEspecialTabBase : ComponentBase, IDisposable
 
     #region Properties
 
-    IArticleClientPreuEspecialFormTabPlugin _articleFormTabTabPlugin { get; set; } = default!;
+    IArticleClientPreuEspecialFormTabPlugin _articleFormTabPlugin { get; set; } = default!;
 
     public RenderFragment RenderFragment { get; set; } = default!;
 
@@ -36,8 +36,8 @@ public class ArticleFormClientPreuEspecialTabBase : ComponentBase, IDisposable
 
         if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
-            _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
-            var result = await _articleFormTabTabPlugin.GetClientPreuEspecialTabItemsAsync(Id);
+            _articleFormTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
+            var result = await _articleFormTabPlugin.GetClientPreuEspecialTabItemsAsync(Id);
             if (result.Any()) RenderFragment = result.First();
         }
     }

@@ -21,7 +21,7 @@ public class ArticleFormProveidorPreuEspecialTabBase : ComponentBase, IDisposabl
 
     #region Properties
 
-    private IArticleProveidorPreuEspecialFormTabPlugin _articleFormTabTabPlugin { get; set; } = default!;
+    private IArticleProveidorPreuEspecialFormTabPlugin _articleFormTabPlugin { get; set; } = default!;
 
     public RenderFragment RenderFragment { get; set; } = default!;
 
@@ -36,8 +36,8 @@ public class ArticleFormProveidorPreuEspecialTabBase : ComponentBase, IDisposabl
 
         if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
-            _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
-            var result = await _articleFormTabTabPlugin.GetProveidorPreuEspecialTabItemsAsync(Id);
+            _articleFormTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
+            var result = await _articleFormTabPlugin.GetProveidorPreuEspecialTabItemsAsync(Id);
             if (result.Any()) RenderFragment = result.First();
         }
     }

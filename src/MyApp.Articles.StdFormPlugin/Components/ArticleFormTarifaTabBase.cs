@@ -31,7 +31,7 @@ public class ArticleFormTarifaTabBase : ComponentBase, IDisposable
 
     #region Properties
 
-    private IArticleTarifaFormTabPlugin _articleFormTabTabPlugin { get; set; } = default!;
+    private IArticleTarifaFormTabPlugin _articleFormTabPlugin { get; set; } = default!;
 
     public RenderFragment RenderFragment { get; set; } = default!;
 
@@ -46,8 +46,8 @@ public class ArticleFormTarifaTabBase : ComponentBase, IDisposable
 
         if (ArticleFormTabPluginProvider != null && ArticleFormTabPluginProvider.GetPlugins().Any())
         {
-            _articleFormTabTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
-            var result = await _articleFormTabTabPlugin.GetTarifaTabItemsAsync(Id);
+            _articleFormTabPlugin = ArticleFormTabPluginProvider.GetPlugins().First();
+            var result = await _articleFormTabPlugin.GetTarifaTabItemsAsync(Id);
             if (result.Any()) RenderFragment = result.First();
         }
     }

@@ -40,7 +40,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         private FormAction _formAction { get; set; }
 
         // Flags
-        private Boolean _showPopupForm { get; set; }
+        private bool _showPopupForm { get; set; }
 
 
         #endregion
@@ -108,12 +108,12 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         /// Determina si el formulari és només lectura.
         /// </summary>
         /// <returns>True si el formulari és només lectura; en cas contrari, false.</returns>
-        public Boolean GetIsFormReadOnly()
+        public bool GetIsFormReadOnly()
         {
             return false;
         }
 
-        public Boolean GetPopupVisible()
+        public bool GetPopupVisible()
         {
             return _showPopupForm;
         }
@@ -122,7 +122,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         /// Determina si el codi és només lectura.
         /// </summary>
         /// <returns>True si el codi és només lectura; en cas contrari, false.</returns>
-        public Boolean GetIsCodiReadOnly()
+        public bool GetIsCodiReadOnly()
         {
             return true;
         }
@@ -130,7 +130,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         /// <summary>
         /// Determina si es pot desar el formulari
         /// </summary>
-        public Boolean GetCanSave()
+        public bool GetCanSave()
         {
             return IsDirty;
         }
@@ -140,7 +140,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             return _formAction == FormAction.Modificar;
         }
 
-        public Boolean GetTancarPopupVisible()
+        public bool GetTancarPopupVisible()
         {
             return MostrarSortirPopupVisible;
         }
@@ -232,8 +232,8 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         private void DisplayToast(Result<int> result)
         {
-            var resultTask = new ResultToastModel(result);
-            _toastService.ShowToast(resultTask.ResultDescription, resultTask.AdsToastLevel);
+            var toast = new ResultToastModel(result);
+            _toastService.ShowToast(toast.ResultDescription, toast.AdsToastLevel);
         }
 
         public async Task PopupClosingAsync(PopupClosingEventArgs args)

@@ -49,10 +49,10 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         #region Public Properties ------------------------------------------------------------------------
 
         public IGrid? GridRef { get; set; }
-        public IReadOnlyList<String> KeyFieldNames { get; set; }
-        public Boolean IsLoadingGrid { get; set; }
+        public IReadOnlyList<string> KeyFieldNames { get; set; }
+        public bool IsLoadingGrid { get; set; }
         public ArticleRootModel RootModel { get; set; }
-        public Boolean ShowPopupForm { get; set; }
+        public bool ShowPopupForm { get; set; }
         public FormAction PopupFormAction { get; set; }
 
         #endregion
@@ -72,7 +72,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
             KeyFieldNames = entityPkeysSvc.GetEntityPkeys("ExistenciaMagatzem");
         }
 
-        private void SetUIFlags(Boolean isLoadingGrid, Boolean showPopupForm)
+        private void SetUIFlags(bool isLoadingGrid, bool showPopupForm)
         {
             IsLoadingGrid = isLoadingGrid;
             ShowPopupForm = showPopupForm;
@@ -110,7 +110,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #region UI Methods-------------------------------------------------------------------------------
 
-        public Boolean CanModificarRecord()
+        public bool CanModificarRecord()
         {
             return RootModel != null;
         }
@@ -120,7 +120,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #region Private Methods---------------------------------------------------------------------------
 
-        private object[] GetPkeyValues(Object model)
+        private object[] GetPkeyValues(object model)
         {
             var pkeyValues = Array.Empty<object>();
             if (GridRef != null)
@@ -154,17 +154,17 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #region IModificarGridController -----------------------------------------------------------------------------
 
-        public async Task ModificarModelAsync(Object model)
+        public async Task ModificarModelAsync(object model)
         {
             if (model != null)
             {
                 PopupFormAction = FormAction.Modificar;
-                Object[] pkeys = GetPkeyValues(model);
+                object[] pkeys = GetPkeyValues(model);
 
                 ExistenciaMagatzemPkeys = new ExistenciaMagatzemPkeysReq
                 {
                     CodiEmpresa = (int) pkeys[0],
-                    CodiArticle = (String) pkeys[1],
+                    CodiArticle = (string) pkeys[1],
                     CodiMagatzem = (int) pkeys[2],
                 };
 

@@ -176,7 +176,7 @@ public class ArticleFormFacade :
     return await _obtenirComptesSvc.GetGroupMinimalAsync(sessioDto.CodiEmpresa, "700");
   }
 
-  public async Task<CompteMinimalRes?> GetCompteCmbDataAsync(String codiCompte)
+  public async Task<CompteMinimalRes?> GetCompteCmbDataAsync(string codiCompte)
   {
     var result = await _obtenirComptesSvc.GetCompteMinimalAsync(sessioDto.CodiEmpresa, codiCompte);
     return result.FirstOrDefault();

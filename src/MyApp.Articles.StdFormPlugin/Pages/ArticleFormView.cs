@@ -39,9 +39,9 @@ public class ArticleFormViewBase : ComponentBase
         else
         {
             var uri = NavigationManager.ToAbsoluteUri(NavigationManager.Uri);
-            if (QueryHelpers.ParseQuery(uri.Query).TryGetValue("clone", out var _clone))
+            if (QueryHelpers.ParseQuery(uri.Query).TryGetValue("clone", out var clone))
             {
-                FormAction = (Convert.ToBoolean(_clone.ToString())) ? FormAction.Clonar : FormAction.Modificar;
+                FormAction = Convert.ToBoolean(clone.ToString()) ? FormAction.Clonar : FormAction.Modificar;
             }
             else
             {

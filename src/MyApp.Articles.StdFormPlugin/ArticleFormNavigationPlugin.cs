@@ -4,11 +4,11 @@ using MyApp.NavigationPlugin.Abstractions;
 
 namespace MyApp.Articles.StdFormPlugin;
 
-public sealed class HtmlFragmentNavigationPlugin : INavigationPlugin
+public sealed class ArticleFormNavigationPlugin : INavigationPlugin
 {
     private readonly IReadOnlyList<NavigationItem> _navigationItems;
 
-    public HtmlFragmentNavigationPlugin()
+    public ArticleFormNavigationPlugin()
     {
         _navigationItems =
         [
