@@ -1,5 +1,4 @@
 using MyApp.BlazorComponents;
-using MyApp.Articles.StdFormPlugin.Components;
 using System.Linq.Expressions;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

@@ -116,7 +116,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         public async Task InitFormAsync(FormAction formAction, Guid id)
         {
-		    _formAction = formAction;
+            _formAction = formAction;
 
             SetUIFlags(MostrarSortirPopupVisible, MostrarEliminarModelPopupVisible, IsEliminarModelButtonEnabled, IsDirty, true, true, IsValidationFlyoutOpen, IsValidationFlyoutButtonVisible);
 

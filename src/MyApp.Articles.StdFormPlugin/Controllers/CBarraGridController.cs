@@ -332,9 +332,9 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         PopupFormAction = FormAction.Modificar;
         var pkeys = GetPkeyValues(model);
         this.CBarraPkeys = new() {
-          CodiEmpresa = (int)pkeys[0]
-,          CodiArticle = (string)pkeys[1]
-,          CodiCBarra = (string)pkeys[2]
+          CodiEmpresa = (int)pkeys[0],
+          CodiArticle = (string)pkeys[1],
+          CodiCBarra = (string)pkeys[2]
         };
         this.SetUIFlags(
           IsLoadingGrid,
@@ -350,9 +350,9 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
     {
       var pkeys = GetPkeyValues(model);
       this.CBarraPkeys = new() {
-        CodiEmpresa = (int)pkeys[0]
-,        CodiArticle = (string)pkeys[1]
-,        CodiCBarra = (string)pkeys[2]
+        CodiEmpresa = (int)pkeys[0],
+        CodiArticle = (string)pkeys[1],
+        CodiCBarra = (string)pkeys[2]
       };
       
 
@@ -395,9 +395,9 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         PopupFormAction = FormAction.Clonar;
         var pkeys = GetPkeyValues(model);
         this.CBarraPkeys = new() {
-          CodiEmpresa = (int)pkeys[0]
-,          CodiArticle = (string)pkeys[1]
-,          CodiCBarra = (string)pkeys[2]
+          CodiEmpresa = (int)pkeys[0],
+          CodiArticle = (string)pkeys[1],
+          CodiCBarra = (string)pkeys[2]
         };
         this.SetUIFlags(
           IsLoadingGrid,

@@ -147,10 +147,6 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #endregion
 
-        #region Tab Control ---------------------------------------------------------------------------
-
-        #endregion
-
         #region Init Form ------------------------------------------------------------------------------
 
         public async Task InitFormAsync(ArticleRootModel rootModel, FormAction formAction, ExistenciaMagatzemPkeysReq pkeys, EventCallback onFormIsClosing)

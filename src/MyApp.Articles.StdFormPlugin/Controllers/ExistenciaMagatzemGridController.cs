@@ -103,11 +103,6 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         #endregion
 
-        #region Props UI Table ---------------------------------------------------------------------------
-
-
-        #endregion
-
         #region UI Methods-------------------------------------------------------------------------------
 
         public bool CanModificarRecord()

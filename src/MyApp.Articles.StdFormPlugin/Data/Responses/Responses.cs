@@ -4,7 +4,7 @@ using MyApp.Articles.StdSharedPlugin.Data.Requests;
 
 namespace MyApp.Articles.StdFormPlugin.Data.Responses;
 
-#region m1	-	Commands ===================================================
+#region Commands
 public record ModificarExistenciaMagatzemRes :
 	IModificarRes
 {
@@ -21,10 +21,10 @@ public record ModificarCBarraRes :
 	public int ResultCode { get; init; }
 	public string ResultMessage { get; init; }
 }
-#endregion m1
+#endregion
 
 
-#region m1	-	Searchs ===================================================
+#region Queries
 
 public class ObtenirArticleIdiomesTabularRes :
 	IDtoData
@@ -58,4 +58,4 @@ public class ObtenirExistenciaMagatzemsTabularRes :
 	public decimal ExistenciaMaxima { get; set; }
 }
 
-#endregion m1
+#endregion
