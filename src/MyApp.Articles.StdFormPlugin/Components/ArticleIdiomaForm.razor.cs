@@ -29,9 +29,9 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(2, "Visible", Controller.GetPopupVisible());
         builder.AddComponentParameter(3, "HeaderText", Controller.BuscarTrad("Idiomes"));
         builder.AddComponentParameter(4, "OnClosing",
-            EventCallback.Factory.Create<PopupClosingEventArgs>(this, new Func<PopupClosingEventArgs, Task>(Controller.PopupClosingAsync)));
+            EventCallback.Factory.Create<PopupClosingEventArgs>(this, Controller.PopupClosingAsync));
         builder.AddComponentParameter(5, "OnSaving",
-            EventCallback.Factory.Create<bool>(this, new Func<Task>(Controller.HandleValidSubmitAsync)));
+            EventCallback.Factory.Create<bool>(this, Controller.HandleValidSubmitAsync));
         builder.AddAttribute(6, "ChildContent", (RenderFragment)RenderPopupContent);
         builder.CloseComponent();
 
@@ -42,9 +42,9 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(109, "PrimaryText", Controller.BuscarTrad("Si"));
         builder.AddComponentParameter(110, "SecondaryText", Controller.BuscarTrad("No"));
         builder.AddComponentParameter(111, "OnClickPrimary",
-            EventCallback.Factory.Create<bool>(this, new Func<Task>(Controller.OnAcceptTancarAsync)));
+            EventCallback.Factory.Create<bool>(this, Controller.OnAcceptTancarAsync));
         builder.AddComponentParameter(112, "OnClickSecondary",
-            EventCallback.Factory.Create<bool>(this, new Func<Task>(Controller.OnRejectTancarAsync)));
+            EventCallback.Factory.Create<bool>(this, Controller.OnRejectTancarAsync));
         builder.CloseComponent();
     }
 
@@ -70,9 +70,9 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(16, "name", "ArticleIdioma_form");
         builder.AddComponentParameter(17, "Model", Controller.EditModel);
         builder.AddComponentParameter(18, "OnValidSubmit",
-            EventCallback.Factory.Create<EditContext>(this, new Func<Task>(Controller.HandleValidSubmitAsync)));
+            EventCallback.Factory.Create<EditContext>(this, Controller.HandleValidSubmitAsync));
         builder.AddComponentParameter(19, "OnInvalidSubmit",
-            EventCallback.Factory.Create<EditContext>(this, new Func<Task>(Controller.HandleInvalidSubmitAsync)));
+            EventCallback.Factory.Create<EditContext>(this, Controller.HandleInvalidSubmitAsync));
         builder.AddAttribute(20, "ChildContent", (RenderFragment<EditContext>)(editContext => RenderFormBody));
         builder.CloseComponent();
     }
@@ -92,7 +92,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.OpenComponent<ValidationFlyout>(100);
         builder.AddComponentParameter(101, "IsOpen", Controller.IsValidationFlyoutOpen);
         builder.AddComponentParameter(102, "FlyoutIsClosed",
-            EventCallback.Factory.Create(this, new Action(Controller.TancarValidationFlyout)));
+            EventCallback.Factory.Create(this, Controller.TancarValidationFlyout));
         builder.AddAttribute(103, "ChildContent", (RenderFragment)RenderValidationSummary);
         builder.CloseComponent();
     }
@@ -106,7 +106,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.OpenComponent<DxFormLayoutTabPages>(28);
         builder.AddComponentParameter(29, "ActiveTabIndex", Controller.ActiveTabIndex);
         builder.AddComponentParameter(30, "ActiveTabIndexChanged",
-            EventCallback.Factory.Create<int>(this, new Action<int>(value => Controller.ActiveTabIndex = value)));
+            EventCallback.Factory.Create<int>(this, value => Controller.ActiveTabIndex = value));
         builder.AddAttribute(31, "ChildContent", (RenderFragment)RenderTabPages);
         builder.CloseComponent();
     }
@@ -141,7 +141,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(41, "ReadOnly", Controller.GetIsCodiReadOnly());
         builder.AddComponentParameter(42, "Text", Controller.EditModel.CodiIdioma);
         builder.AddComponentParameter(43, "TextChanged",
-            EventCallback.Factory.Create<string>(this, new Action<string>(value => Controller.EditModel.CodiIdioma = value)));
+            EventCallback.Factory.Create<string>(this, value => Controller.EditModel.CodiIdioma = value));
         builder.AddComponentParameter(44, "TextExpression",
             (Expression<Func<string>>)(() => Controller.EditModel.CodiIdioma));
         builder.CloseComponent();
@@ -154,7 +154,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(52, "ReadOnly", Controller.GetIsFormReadOnly());
         builder.AddComponentParameter(53, "Text", Controller.EditModel.NomArticle);
         builder.AddComponentParameter(54, "TextChanged",
-            EventCallback.Factory.Create<string>(this, new Action<string>(value => Controller.EditModel.NomArticle = value)));
+            EventCallback.Factory.Create<string>(this, value => Controller.EditModel.NomArticle = value));
         builder.AddComponentParameter(55, "TextExpression",
             (Expression<Func<string>>)(() => Controller.EditModel.NomArticle));
         builder.CloseComponent();
@@ -170,7 +170,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(64, "AdaptiveText", Controller.BuscarTrad("A/D grups"));
         builder.AddComponentParameter(65, "Alignment", ToolbarItemAlignment.Left);
         builder.AddComponentParameter(66, "Click",
-            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Action(Controller.CanviarEstatGroups)));
+            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, Controller.CanviarEstatGroups));
         builder.CloseComponent();
 
         builder.OpenComponent<DxToolbarItem>(68);
@@ -182,7 +182,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(74, "AdaptiveText", Controller.BuscarTrad("Errors"));
         builder.AddComponentParameter(75, "Alignment", ToolbarItemAlignment.Right);
         builder.AddComponentParameter(76, "Click",
-            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Action(Controller.CanviarEstatValidationFlyout)));
+            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, Controller.CanviarEstatValidationFlyout));
         builder.AddComponentParameter(77, "RenderStyle", ButtonRenderStyle.Danger);
         builder.AddComponentParameter(78, "RenderStyleMode", ToolbarItemRenderStyleMode.Plain);
         builder.AddComponentParameter(79, "Visible", Controller.IsValidationFlyoutButtonVisible);
@@ -207,7 +207,7 @@ public class ArticleIdiomaForm : ArticleIdiomaFormBase
         builder.AddComponentParameter(96, "AdaptiveText", Controller.BuscarTrad("Tancar"));
         builder.AddComponentParameter(97, "Alignment", ToolbarItemAlignment.Right);
         builder.AddComponentParameter(98, "Click",
-            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, new Func<Task>(Controller.TancarFormAsync)));
+            EventCallback.Factory.Create<ToolbarItemClickEventArgs>(this, Controller.TancarFormAsync));
         builder.CloseComponent();
     }
 
