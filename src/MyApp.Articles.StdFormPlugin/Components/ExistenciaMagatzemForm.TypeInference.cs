@@ -1,4 +1,4 @@
-// The Razor compiler's type-inference helper for the four AdsSpinEdit calls of ExistenciaMagatzemForm.razor.cs (its compiled output).
+// The Razor compiler's type-inference helper for the four AdsSpinEdit calls of ExistenciaMagatzemForm.razor.cs.
 namespace __Blazor.MyApp.Articles.StdFormPlugin.Components.ExistenciaMagatzemForm
 {
     #line hidden
