@@ -15,7 +15,7 @@ public class ArticleFormTarifaTab : ArticleFormTarifaTabBase
         builder.OpenComponent<AdsFormLayoutItem>(0);
         builder.AddComponentParameter(1, "Caption", "Últim preu cost");
         builder.AddComponentParameter(2, "ColSpanMd", 1);
-        builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment<object>)(context => itemBuilder =>
+        builder.AddAttribute(3, "ChildContent", (RenderFragment<object>)(context => itemBuilder =>
         {
             itemBuilder.OpenComponent<AdsSpinEdit<decimal>>(4);
             itemBuilder.AddComponentParameter(5, "DisplayFormat", "n4");

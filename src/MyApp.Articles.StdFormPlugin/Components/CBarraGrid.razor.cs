@@ -24,7 +24,7 @@ public class CBarraGrid : CBarraGridBase
             __builder.AddAttribute(4, "ChildContent", (RenderFragment)(__builder2 => {
                 __builder2.OpenComponent<DxStackLayout>(5);
                 __builder2.AddComponentParameter(6, "CssClass", "w-100");
-                __builder2.AddComponentParameter(7, "Orientation", DevExpress.Blazor.Orientation.Vertical);
+                __builder2.AddComponentParameter(7, "Orientation", Orientation.Vertical);
                 __builder2.AddAttribute(8, "Items", (RenderFragment)(__builder3 => {
                     __builder3.OpenComponent<AdsGrid>(9);
                     __builder3.AddComponentParameter(10, "Data", Controller?.DataSource);
@@ -86,7 +86,7 @@ public class CBarraGrid : CBarraGridBase
                         __builder4.AddComponentParameter(45, "FieldName", "CodiCBarra");
                         __builder4.AddComponentParameter(46, "Width", "20%");
                         __builder4.AddComponentParameter(47, "SortIndex", 0);
-                        __builder4.AddComponentParameter(48, "SortOrder", DevExpress.Blazor.GridColumnSortOrder.Ascending);
+                        __builder4.AddComponentParameter(48, "SortOrder", GridColumnSortOrder.Ascending);
                         __builder4.CloseComponent();
                         __builder4.AddMarkupContent(49, "\r\n                        ");
                         __builder4.OpenComponent<DxGridDataColumn>(50);
@@ -108,7 +108,7 @@ public class CBarraGrid : CBarraGridBase
                         __builder4.AddComponentParameter(64, "FilterRowEditorVisible", false);
                         __builder4.CloseComponent();
                     }));
-                    __builder3.AddComponentReferenceCapture(65, __value => {Controller.GridRef = (DevExpress.Blazor.IGrid) __value;});
+                    __builder3.AddComponentReferenceCapture(65, __value => {Controller.GridRef = (IGrid) __value;});
                     __builder3.CloseComponent();
                     if (Controller.ShowPopupForm)
                        {
