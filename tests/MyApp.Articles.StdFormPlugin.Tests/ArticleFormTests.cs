@@ -192,7 +192,7 @@ public class ArticleFormTests : UiTest
     Navigation.NavigateTo($"/article_form/{id}");
     var page = Render<ArticleFormView>(p => p.Add(v => v.Id, id));
 
-    page.WaitForAssertion(() => Assert.Equal([$"/article_form/{id}", "/avis/SessioModelExpirat", "/articles?reloadSettings=true"],
+    page.WaitForAssertion(() => Assert.Equal([$"/article_form/{id}", "/avis/SessioModelExpirat"],
       ((BunitNavigationManager)Navigation).History.Reverse().Select(h => h.Uri)));
     Assert.Empty(page.FindAll("input[name=codi_textbox][value=A1], input[name=codi_textbox][value=A2]"));
   }

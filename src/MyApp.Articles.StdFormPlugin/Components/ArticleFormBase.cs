@@ -47,7 +47,11 @@ public class ArticleFormBase : ComponentBase, IDisposable
             if (Id != Guid.Empty)
             {
                 var isValidSessioModel = await Controller.ValidaRegistreExisteixPerSessioAsync(Id);
-                if (!isValidSessioModel) NavigationManager?.NavigateTo($"/avis/{AdsAvisosEnum.SessioModelExpirat}", false, false);
+                if (!isValidSessioModel)
+                {
+                    NavigationManager?.NavigateTo($"/avis/{AdsAvisosEnum.SessioModelExpirat}", false, false);
+                    return;
+                }
             }
 
             await Controller.InitFormAsync(FormAction, Id);
