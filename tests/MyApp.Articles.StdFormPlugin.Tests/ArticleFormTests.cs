@@ -1,4 +1,5 @@
 using System.Reflection;
+using Autofac;
 using AngleSharp.Dom;
 using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
@@ -7,8 +8,10 @@ using Microsoft.EntityFrameworkCore;
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
 using MyApp.Articles.StdFormPlugin.Data.Requests;
+using MyApp.Articles.StdFormPlugin.Data.Responses;
 using MyApp.Articles.StdFormPlugin.Pages;
 using MyApp.Common.Services;
+using MyApp.Common.Wrapper;
 
 namespace MyApp.Articles.StdFormPlugin.Tests;
 
@@ -216,5 +219,35 @@ public class ArticleFormTests : UiTest
 
     var routes = typeof(ArticleFormView).GetCustomAttributes<RouteAttribute>().Select(r => r.Template.Trim('/'));
     Assert.Contains(item.Url.Trim('/'), routes);
+  }
+}
+
+/// <summary>The article form when another session deletes the article between this one's save and its reload.</summary>
+public class ArticleDeletedOnSaveTests() : UiTest(builder =>
+  builder.RegisterType<ArticleDeletedOnSaveTests.DeleteAfterSave>().As<IPipelineBehavior<ModificarArticleReq, Result<ModificarArticleRes>>>())
+{
+  private sealed class DeleteAfterSave(IMediator mediator) : IPipelineBehavior<ModificarArticleReq, Result<ModificarArticleRes>>
+  {
+    public async Task<Result<ModificarArticleRes>> Handle(ModificarArticleReq req, RequestHandlerDelegate<Result<ModificarArticleRes>> next, CancellationToken cancellationToken)
+    {
+      var result = await next();
+      await mediator.Send(new EliminarArticleReq { CodiEmpresa = req.CodiEmpresa, CodiArticle = req.CodiArticle }, cancellationToken);
+      return result;
+    }
+  }
+
+  [Fact]
+  public void A_save_whose_reload_finds_no_article_keeps_the_saved_fields_on_screen()
+  {
+    var a1 = Host.Article("A1");
+    Navigation.NavigateTo($"/article_form/{a1.Id}");
+    var page = Render<ArticleFormView>(p => p.Add(v => v.Id, a1.Id));
+    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+    page.Find("input[name=nomarticle_textbox]").Change("Cargol inox");
+    page.Find("button[name=Guardar]").Click();
+
+    page.WaitForAssertion(() => Assert.Equal(AdsToastLevel.Success, Assert.Single(Toasts).Level));
+    Assert.Null(Host.Article("A1"));
+    Assert.Equal("Cargol inox", page.Find("input[name=nomarticle_textbox]").GetAttribute("value"));
   }
 }

@@ -236,10 +236,11 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
         private async Task RefreshModelModificatAsync(Guid id)
         {
-            EditModel = await _facade.InitModificarModelAsync(id);
+            var model = await _facade.InitModificarModelAsync(id);
 
-            if (EditModel is not null)
+            if (model is not null)
             {
+                EditModel = model;
                 EditModel.PropertyChanged += OnViewModelPropertyChangedEventHandler;
             }
         }
