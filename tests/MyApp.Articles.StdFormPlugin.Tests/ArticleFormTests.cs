@@ -130,6 +130,20 @@ public class ArticleFormTests : UiTest
   }
 
   [Fact]
+  public void Moving_from_an_article_to_the_create_route_opens_an_empty_new_form()
+  {
+    var a1 = Host.Article("A1");
+    var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
+    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+
+    Navigation.NavigateTo("/article_form/");
+    page.Render(p => p.Add(v => v.Id, Guid.Empty));
+    page.WaitForAssertion(() => Assert.Null(page.Find("input[name=codi_textbox]").GetAttribute("readonly")));
+    Assert.Equal("", page.Find("input[name=codi_textbox]").GetAttribute("value") ?? "");
+    Assert.NotNull(Button(page, "Eliminar").GetAttribute("disabled"));
+  }
+
+  [Fact]
   public void Clone_copies_the_fields_and_saves_a_second_article_with_a_new_code()
   {
     var a1 = Host.Article("A1");

@@ -29,9 +29,9 @@ public class ArticleFormViewBase : ComponentBase
     public Guid Id { get; set; }
     public FormAction FormAction { get; set; }
 
-    protected override async Task OnInitializedAsync()
+    protected override async Task OnParametersSetAsync()
     {
-        await base.OnInitializedAsync();
+        await base.OnParametersSetAsync();
         if (Guid.Empty == Id)
         {
             FormAction = FormAction.Alta;
@@ -72,6 +72,7 @@ public class ArticleFormView : ArticleFormViewBase
         builder.CloseComponent();
         builder.AddMarkupContent(2, "\r\n\r\n");
         builder.OpenComponent<ArticleForm>(3);
+        builder.SetKey((Id, FormAction));
         builder.AddComponentParameter(4, "Id", Id);
         builder.AddComponentParameter(5, "FormAction", FormAction);
         builder.CloseComponent();
