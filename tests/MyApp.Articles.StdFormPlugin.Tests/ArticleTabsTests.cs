@@ -152,12 +152,14 @@ public class ArticleTabsTests : UiTest
     var grid = Grid<ArticleIdiomaGrid>();
     Assert.Equal([["ca", "Cargol"], ["es", "Tornillo"]], Rows(grid));
 
+    var listed = grid.Instance.Controller.DataSource;
     OpenFromRow(grid, "es", "tt-edit-model");
     grid.Find("input[name=nomarticle_textbox]").Change("Tornillo largo");
     Save(grid);
     Assert.Equal(AdsToastLevel.Success, Toasts[^1].Level);
     ClosePopup(grid);
     grid.WaitForAssertion(() => Assert.Equal(["es", "Tornillo largo"], Rows(grid)[1]));
+    Assert.Empty(listed);
 
     using var db = Host.NewDb();
     Assert.Equal("Tornillo largo", db.ArticleIdiomes.Single(i => i.CodiArticle == "A1" && i.CodiIdioma == "es").NomArticle);

@@ -93,6 +93,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
                 showPopupForm: ShowPopupForm);
 
             var data = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
+            DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = string.Join(";", KeyFieldNames);
@@ -181,6 +182,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
                 if (disposing)
                 {
                     // dispose managed objects
+                    DataSource?.Dispose();
                 }
                 _disposed = true;
             }

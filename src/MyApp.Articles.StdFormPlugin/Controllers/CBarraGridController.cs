@@ -142,6 +142,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         RootModel.PkeysDto.CodiArticle
       );
 
+      DataSource?.Dispose();
       DataSource = new EntityInstantFeedbackSource(args => {
 
         //the model must include a field of the primary key
@@ -431,6 +432,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
         if (disposing)
         {
           //dispose the controller managed objects
+          DataSource?.Dispose();
         }
         _disposed = true;
       }

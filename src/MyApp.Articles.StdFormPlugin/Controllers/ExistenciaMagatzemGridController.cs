@@ -90,6 +90,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
 
             var data = await _facade.LoadDataSourceAsync(RootModel.PkeysDto.CodiEmpresa, RootModel.PkeysDto.CodiArticle);
 
+            DataSource?.Dispose();
             DataSource = new EntityInstantFeedbackSource(e =>
             {
                 e.KeyExpression = String.Join(";", KeyFieldNames);
@@ -195,6 +196,7 @@ namespace MyApp.Articles.StdFormPlugin.Controllers
                 if (disposing)
                 {
                     // Dispose managed resources here
+                    DataSource?.Dispose();
                 }
 
                 _disposed = true;

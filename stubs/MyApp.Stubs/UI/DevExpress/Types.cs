@@ -56,12 +56,13 @@ namespace DevExpress.Data.Linq
 
   /// <summary>
   /// Stand-in for DevExpress' instant-feedback source: asks its callback once, on first use, for the
-  /// queryable and key, and enumerates the queryable's rows.
+  /// queryable and key, and enumerates the queryable's rows; once disposed it lets go of them and lists none.
   /// </summary>
-  public class EntityInstantFeedbackSource : IEnumerable
+  public class EntityInstantFeedbackSource : IEnumerable, IDisposable
   {
     private readonly Action<GetQueryableEventArgs> _getQueryable;
     private GetQueryableEventArgs _args;
+    private bool _disposed;
 
     public EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable) => _getQueryable = getQueryable;
 
@@ -69,8 +70,8 @@ namespace DevExpress.Data.Linq
     {
       get
       {
-        if (_args == null) { var args = new GetQueryableEventArgs(); _getQueryable?.Invoke(args); _args = args; }
-        return _args;
+        if (_args == null && !_disposed) { var args = new GetQueryableEventArgs(); _getQueryable?.Invoke(args); _args = args; }
+        return _args ?? new GetQueryableEventArgs();
       }
     }
 
@@ -78,5 +79,11 @@ namespace DevExpress.Data.Linq
     public IQueryable QueryableSource => Args.QueryableSource;
 
     public IEnumerator GetEnumerator() => (QueryableSource ?? Enumerable.Empty<object>().AsQueryable()).GetEnumerator();
+
+    public void Dispose()
+    {
+      _disposed = true;
+      _args = null;
+    }
   }
 }
