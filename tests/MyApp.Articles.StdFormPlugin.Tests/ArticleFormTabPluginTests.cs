@@ -1,7 +1,6 @@
 using Autofac;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using MyApp.Articles.StdFormPlugin.Pages;
 using MyApp.FormTabPlugin.Abstractions;
 
 namespace MyApp.Articles.StdFormPlugin.Tests;
@@ -24,9 +23,7 @@ public class ArticleFormTabPluginTests() : UiTest(builder => builder.RegisterTyp
   public void Each_price_tab_shows_the_fragment_its_plugin_returns_for_the_article()
   {
     var a1 = Host.Article("A1");
-    Navigation.NavigateTo($"/article_form/{a1.Id}");
-    var page = Render<ArticleFormView>(p => p.Add(v => v.Id, a1.Id));
-    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+    var page = OpenArticle("A1");
 
     foreach (var (tab, name) in new[] { ("Preus tarifes", "tarifes"), ("Preus clients", "clients"), ("Preus proveïdors", "proveïdors") })
     {

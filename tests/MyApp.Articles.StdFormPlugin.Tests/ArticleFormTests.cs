@@ -132,9 +132,7 @@ public class ArticleFormTests : UiTest
   [Fact]
   public void Moving_from_an_article_to_the_create_route_opens_an_empty_new_form()
   {
-    var a1 = Host.Article("A1");
-    var page = OpenPage($"/article_form/{a1.Id}", a1.Id);
-    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+    var page = OpenArticle("A1");
 
     Navigation.NavigateTo("/article_form/");
     page.Render(p => p.Add(v => v.Id, Guid.Empty));
@@ -253,10 +251,7 @@ public class ArticleDeletedOnSaveTests() : UiTest(builder =>
   [Fact]
   public void A_save_whose_reload_finds_no_article_keeps_the_saved_fields_on_screen()
   {
-    var a1 = Host.Article("A1");
-    Navigation.NavigateTo($"/article_form/{a1.Id}");
-    var page = Render<ArticleFormView>(p => p.Add(v => v.Id, a1.Id));
-    page.WaitForAssertion(() => Assert.Equal("A1", page.Find("input[name=codi_textbox]").GetAttribute("value")));
+    var page = OpenArticle("A1");
     page.Find("input[name=nomarticle_textbox]").Change("Cargol inox");
     page.Find("button[name=Guardar]").Click();
 

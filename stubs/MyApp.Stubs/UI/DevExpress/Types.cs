@@ -62,7 +62,6 @@ namespace DevExpress.Data.Linq
   {
     private readonly Action<GetQueryableEventArgs> _getQueryable;
     private GetQueryableEventArgs _args;
-    private bool _disposed;
 
     public EntityInstantFeedbackSource(Action<GetQueryableEventArgs> getQueryable) => _getQueryable = getQueryable;
 
@@ -70,8 +69,8 @@ namespace DevExpress.Data.Linq
     {
       get
       {
-        if (_args == null && !_disposed) { var args = new GetQueryableEventArgs(); _getQueryable?.Invoke(args); _args = args; }
-        return _args ?? new GetQueryableEventArgs();
+        if (_args == null) { var args = new GetQueryableEventArgs(); _getQueryable?.Invoke(args); _args = args; }
+        return _args;
       }
     }
 
@@ -80,10 +79,7 @@ namespace DevExpress.Data.Linq
 
     public IEnumerator GetEnumerator() => (QueryableSource ?? Enumerable.Empty<object>().AsQueryable()).GetEnumerator();
 
-    public void Dispose()
-    {
-      _disposed = true;
-      _args = null;
-    }
+    /// <summary>Lets go of the queryable: from now on the source holds empty args and asks its callback no more.</summary>
+    public void Dispose() => _args = new GetQueryableEventArgs();
   }
 }
